@@ -1,4 +1,5 @@
 using UnityEngine;
+using MStateMachine;
 
 public class InAirState : State<SkiState>
 {

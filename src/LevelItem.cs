@@ -18,15 +18,9 @@ public class LevelItem : MonoBehaviour
     private bool inited = false;
 
 
-    /// <summary>
-    /// highestLevelId is overwritten with 40 whenever a tile wakes, so every tile up to level 40
-    /// shows as unlocked.
-    /// </summary>
     private void Awake()
     {
         EventDelegate.Add(goButton.onClick, GoPlay);
-
-        GameData.Instance.playerData.highestLevelId = 40;
     }
 
     /// <summary>

@@ -213,7 +213,7 @@ public class MCharacterController : MonoBehaviour
     {
         // The character and board attributes add up. AI riders then replace this with their fixed
         // speed.
-        maxForwardSpeed = charContainer.character.AjustedAttr.maxForwardSpeed + charContainer.board.attrs.maxForwardSpeed;
+        maxForwardSpeed = (float)(charContainer.character.AjustedAttr.maxForwardSpeed + charContainer.board.attrs.maxForwardSpeed);
         maxAngularSpeed = 70.0f;
         minAngularSpeed = 0;
         if (charContainer.isAi)
@@ -222,8 +222,8 @@ public class MCharacterController : MonoBehaviour
         }
         // The turning speed is two thirds of the forward speed, for example 15 gives 10.
         maxTurningSpeed = maxForwardSpeed*2/3.0f;
-        inAirGravAcc = charContainer.character.AjustedAttr.inAirGravAcc + charContainer.board.attrs.inAirGravAcc;
-        rollAugularSpeed = charContainer.character.AjustedAttr.skillingSpeed + charContainer.board.attrs.skillingSpeed;
+        inAirGravAcc = (float)(charContainer.character.AjustedAttr.inAirGravAcc + charContainer.board.attrs.inAirGravAcc);
+        rollAugularSpeed = (float)(charContainer.character.AjustedAttr.skillingSpeed + charContainer.board.attrs.skillingSpeed);
         inAirForce = (inAirGravAcc + standardGravAcc) * Vector3.up;
     }
 

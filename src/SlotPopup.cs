@@ -1,4 +1,4 @@
-using UnityEngine; using System.ComponentModel; using System.Reflection; using Common.Utils; using Common.Extension;  
+using UnityEngine; using System.ComponentModel; using System.Reflection;  
 
 
 public class SlotPopup : PopupBase

@@ -1,5 +1,5 @@
 using UnityEngine;
-using DelegateManage;
+using static DelegateManage;
 
 /// <summary>
 /// Carries one notification's type, text, sprite, wait time and callback.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using TileUtils;
 
 public class WarehousePopup : PopupBase
 {

@@ -7,6 +7,7 @@ namespace CommonContainer
         public static string JumpPlatformName = "feitai";
         public static string BoardPath = "Bip001/Dummy001/huaban";
         public static string BoardParentPath = "Bip001/Dummy001";
+        public static string MainMenuSceneMgrName = "MainMenuSceneMgr";
 
         //角色碰到这个高度的物体时会发生弹跳
         public static float minBounceVelocity = 10f;

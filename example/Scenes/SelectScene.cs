@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public static class SelectScene
+{
+	public static void Build()
+	{
+		Prefabs.Register();
+	}
+}

@@ -1,0 +1,2 @@
+internal struct PropertyMetadata {
+}

@@ -1,0 +1,104 @@
+// Stand-in for UnityEngine's PlayerPrefs (see README): string and int values by key, kept in the JSON file
+// playerprefs.json in the folder named by the environment variable PLAYERPREFS_DIR (default: a "PlayerPrefs" folder
+// in the user's local application data folder). The file is read at the first use; Save writes it.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text.Json;
+
+namespace UnityEngine
+{
+    public static class PlayerPrefs
+    {
+        static Dictionary<string, string> s_Strings;
+        static Dictionary<string, int> s_Ints;
+
+        static string FilePath
+        {
+            get
+            {
+                string dir = Environment.GetEnvironmentVariable("PLAYERPREFS_DIR");
+                if (string.IsNullOrEmpty(dir))
+                    dir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "PlayerPrefs");
+                return Path.Combine(dir, "playerprefs.json");
+            }
+        }
+
+        static void Load()
+        {
+            if (s_Strings != null) return;
+            s_Strings = new Dictionary<string, string>();
+            s_Ints = new Dictionary<string, int>();
+            string path = FilePath;
+            if (!File.Exists(path)) return;
+            try
+            {
+                using (var doc = JsonDocument.Parse(File.ReadAllText(path)))
+                {
+                    if (doc.RootElement.TryGetProperty("strings", out var strings))
+                        foreach (var p in strings.EnumerateObject()) s_Strings[p.Name] = p.Value.GetString();
+                    if (doc.RootElement.TryGetProperty("ints", out var ints))
+                        foreach (var p in ints.EnumerateObject()) s_Ints[p.Name] = p.Value.GetInt32();
+                }
+            }
+            catch (Exception e) when (e is JsonException || e is InvalidOperationException || e is FormatException)
+            {
+                Debug.LogWarning("PlayerPrefs: " + path + " is not readable (" + e.Message + "); starting empty.");
+            }
+        }
+
+        public static string GetString(string key) { return GetString(key, ""); }
+        public static string GetString(string key, string defaultValue)
+        {
+            Load();
+            return s_Strings.TryGetValue(key, out var v) ? v : defaultValue;
+        }
+        public static void SetString(string key, string value)
+        {
+            Load();
+            s_Ints.Remove(key);
+            s_Strings[key] = value ?? "";
+        }
+
+        public static int GetInt(string key) { return GetInt(key, 0); }
+        public static int GetInt(string key, int defaultValue)
+        {
+            Load();
+            return s_Ints.TryGetValue(key, out var v) ? v : defaultValue;
+        }
+        public static void SetInt(string key, int value)
+        {
+            Load();
+            s_Strings.Remove(key);
+            s_Ints[key] = value;
+        }
+
+        public static bool HasKey(string key)
+        {
+            Load();
+            return s_Strings.ContainsKey(key) || s_Ints.ContainsKey(key);
+        }
+
+        public static void DeleteKey(string key)
+        {
+            Load();
+            s_Strings.Remove(key);
+            s_Ints.Remove(key);
+        }
+
+        /// <summary>Writes every value to the file.</summary>
+        public static void Save()
+        {
+            Load();
+            string path = FilePath;
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            var data = new Dictionary<string, object> { ["strings"] = s_Strings, ["ints"] = s_Ints };
+            File.WriteAllText(path, JsonSerializer.Serialize(data, new JsonSerializerOptions { WriteIndented = true }));
+        }
+
+        internal static void SaveIfLoaded() { if (s_Strings != null) Save(); }
+
+        // forgets the values read (Host.Reset): the next use reads the file again
+        internal static void ResetCache() { s_Strings = null; s_Ints = null; }
+    }
+}
