@@ -11,6 +11,11 @@ public class PopupBase : MonoBehaviour
 	public GameObject dimmer;
 	public UIPlayTween tweener;
 
+	/// <summary>
+	/// The disappear tween is playing; a second Hide meanwhile doesn't restart it.
+	/// </summary>
+	private bool hiding;
+
 	private PopupManager Manager
 	{
 		get { return transform.parent ? transform.parent.GetComponent<PopupManager>() : null; }
@@ -33,6 +38,7 @@ public class PopupBase : MonoBehaviour
 			// A hide still playing is cancelled, so its end doesn't close the popup shown again.
 			EventDelegate.Remove(tweener.onFinished, TweenOver);
 			EventDelegate.Remove(tweener.onFinished, HideOver);
+			hiding = false;
 			tweener.tweenGroup = 0;
 			tweener.resetOnPlay = true;
 			tweener.Play(true);
@@ -46,12 +52,13 @@ public class PopupBase : MonoBehaviour
 		{
 			manager.Remove(this);
 		}
-		if (!gameObject.active)
+		if (!gameObject.active || hiding)
 		{
 			return;
 		}
 		if (tweener)
 		{
+			hiding = true;
 			tweener.tweenGroup = 1;
 			tweener.resetOnPlay = true;
 			EventDelegate.Add(tweener.onFinished, TweenOver);
@@ -85,6 +92,7 @@ public class PopupBase : MonoBehaviour
 		EventDelegate.Remove(tweener.onFinished, HideOver);
 		if (tweener.tweenGroup == 1)
 		{
+			hiding = false;
 			gameObject.SetActive(false);
 		}
 	}

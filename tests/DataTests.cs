@@ -1,0 +1,144 @@
+// Issue 4: profile and settings, configuration updates, ads by channel, the limited-time offer, server time and the
+// device tier, through the game's own classes.
+using System;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+public class DataTests
+{
+	const string Menu = SceneManager.MainMenuSceneName;
+
+	static string Log(Action act) { return DemoTests.Log(act); }
+
+	[Fact]
+	public void FirstStartSavesTheDefaultProfileAndChangesSurviveARestart()
+	{
+		World.Start(Menu);
+		PlayerData player = GameData.Instance.playerData;
+		Assert.Equal(ConfigManager.charactersConfig.names, player.characters.Select(c => c.Name));
+		Assert.Equal(ConfigManager.boardConfig.names, player.boards.Select(b => b.Name));
+		Assert.Equal(2000, player.coin);
+		AudioManager.Instance.UpdateMusicStatus(false);
+		CoinManager.Instance.AddCoin(500, true);
+		World.Restart(Menu);
+		Assert.Equal(2500, CoinManager.Instance.Coin);
+		Assert.False(GameData.Instance.settingData.musicOn);
+		Assert.Equal(ConfigManager.charactersConfig.owned, GameData.Instance.playerData.characters.Select(c => c.OwnedByPlayer));
+		Assert.Equal(ConfigManager.charactersConfig.moveSpeeds, GameData.Instance.playerData.characters.Select(c => c.DefaultAttr.maxForwardSpeed));
+	}
+
+	[Fact]
+	public void ConfigCheckerAddsNewlyConfiguredCharactersAndBoardsAndRenumbers()
+	{
+		World.Start(null);
+		GameData.Instance.playerData.characters.RemoveAt(2);   // a profile saved before "Yuki" and "Rainbow" came
+		GameData.Instance.playerData.boards.RemoveAt(3);
+		GameData.Instance.Save();
+		World.Restart(Menu);
+		new GameObject("ConfigChecker").AddComponent<ConfigChecker>();
+		World.Restart(null);
+		PlayerData player = GameData.Instance.playerData;
+		Assert.Equal(ConfigManager.charactersConfig.names, player.characters.Select(c => c.Name));
+		Assert.Equal(ConfigManager.boardConfig.names, player.boards.Select(b => b.Name));
+		Assert.Equal(Enumerable.Range(0, 6), player.characters.Select(c => c.Id));
+		Assert.Equal(Enumerable.Range(0, 4), player.boards.Select(b => b.Id));
+	}
+
+	[Fact]
+	public void ServerTimeIsTheNativeTimePlusTheTimeSinceAndDaysAreCounted()
+	{
+		World.Start(null);
+		long before = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+		Assert.Contains("[Native] com.cytaren.sdk.UnityBridge.getServerTime()", Log(() => TimeManager.Instance.GetServerTime()));
+		World.Run("frames 160");   // 3.2 s
+		long time = TimeManager.Instance.GetServerTime();
+		Assert.InRange(time, before + 3, DateTimeOffset.UtcNow.ToUnixTimeSeconds() + 3);
+		Assert.Equal(2, TimeManager.Instance.DiffDayOfTime(172800, 86399));
+		Assert.Equal(0, TimeManager.Instance.DiffDayOfTime(86399, 0));
+	}
+
+	/// <summary>A fresh process on a device of that quality level: PerformManager not read yet (it reads once per process).</summary>
+	static void NewDevice(int quality)
+	{
+		QualitySettings.SetQualityLevel(quality);
+		typeof(PerformManager).GetField("_isInited", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+		typeof(PerformManager).GetField("_performance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 4);
+	}
+
+	[Fact]
+	public void DeviceTierIsReadAtTheMenuShownAndFollowedInTheRace()
+	{
+		try
+		{
+			foreach (int tier in new[] { 1, 5 })   // worst, high
+			{
+				World.Start(null);
+				NewDevice(tier);
+				Host.LoadScene(Menu);
+				Assert.Contains("label Perform: Perform:" + tier + ", Quality:" + tier, World.Run("frames 1", "show UIRoot/Debug/Perform"));
+				UnityEngine.Random.InitState(0);   // a cloudy race (WeatherSystem draws after the racers)
+				Host.LoadScene(RaceScene.Names[0]);
+				World.Run("frames 2");
+				bool high = tier == 5;
+				Assert.Equal(high, UnityEngine.Object.FindObjectOfType<UVScroll>() != null);
+				Assert.Equal(high, Camera.main.transform.Find("SceneCamera(Clone)") != null);
+				Assert.Equal(high, RenderSettings.fog);   // clouds bring fog and snow on the better devices only
+			}
+		}
+		finally
+		{
+			NewDevice(4);
+		}
+	}
+
+	[Fact]
+	public void RWDataGivesDefaultsForAMissingOrUnreadableRecordAndKeepsDates()
+	{
+		World.Start(null);
+		Assert.Equal(2000, RWData.Load<PlayerData>("none").coin);
+		PlayerPrefs.SetString("bad", "{ not json");
+		Assert.True(RWData.Load<SettingData>("bad").musicOn);
+		var settings = new SettingData { limitedTimeOfferEndTime = new DateTime(2030, 1, 2, 3, 4, 5), musicOn = false };
+		settings.Save("s");
+		SettingData back = RWData.Load<SettingData>("s");
+		Assert.Equal(settings.limitedTimeOfferEndTime, back.limitedTimeOfferEndTime);
+		Assert.False(back.musicOn);
+	}
+
+	[Fact]
+	public void ConfigurationHoldsWhatItsReadersIndex()
+	{
+		var chars = ConfigManager.charactersConfig;
+		int n = chars.names.Length, boards = ConfigManager.boardConfig.names.Length;
+		Assert.All(new Array[] { chars.modelNames, chars.skinNames, chars.prices, chars.owned, chars.moveSpeeds, chars.rollSpeeds,
+			chars.inAirGravAcc, chars.limitMoveSpeeds, chars.limitRollSpeeds, chars.limitInAirGravAcc }, a => Assert.Equal(n, a.Length));
+		Assert.Equal(boards, ConfigManager.boardConfig.owned.Length);
+		Assert.True(n >= 4 && boards >= 2);   // three AIs on skins other than the player's; default board is [Count - 2]
+		var levels = ConfigManager.levelConfig.levelConfigs;
+		Assert.Equal(Enumerable.Range(1, levels.Count), levels.Select(l => l.level_id));
+		Assert.All(levels, l => Assert.Contains("GameScene_" + l.map, RaceScene.Names));
+		Assert.All(levels, l => Assert.True(l.ais.Count == 3 && l.ais.All(a => a.char_id >= 1 && a.char_id <= n && a.board_id >= 1 && a.board_id <= boards)));
+		var joystick = ConfigManager.joystickConfig;
+		Assert.True(0 < joystick.maxSpeedUpAngle && joystick.maxSpeedUpAngle < joystick.maxSpeedUpWhileTurningAngle
+			&& joystick.maxSpeedUpWhileTurningAngle < joystick.maxTurningAngle && joystick.maxTurningAngle < 180);
+	}
+
+	[Fact]
+	public void AudioManagerPlaysOnlyWhileItsSettingIsOn()
+	{
+		World.Start(Menu);
+		AudioManager audio = AudioManager.Instance;
+		audio.UpdateSoundStatus(false);
+		audio.UpdateMusicStatus(false);
+		audio.PlayBtnSound();
+		audio.PlayMoveforward();
+		audio.PlayGameFinishedMusic();
+		Assert.False(audio.soundSource.isPlaying || audio.groundSource.isPlaying || audio.musicSource.isPlaying);
+		audio.UpdateSoundStatus(true);
+		audio.UpdateMusicStatus(true);
+		audio.PlayBtnSound();
+		Assert.True(audio.soundSource.isPlaying && audio.musicSource.isPlaying);
+	}
+}
