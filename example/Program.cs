@@ -24,6 +24,8 @@ public static class Program
 		{
 			if (!commands.Execute(line)) break;
 		}
+		// Quitting the app, as a player does: PlayerPrefs are written.
+		Application.Quit();
 		return 0;
 	}
 }

@@ -48,7 +48,6 @@ public class MenuTests
 		Assert.False(quit);
 		World.Run("key Escape", "frames 1");
 		Assert.True(quit);
-		Host.onQuit = null;
 
 		// A later start keeps the saved offer end and starts no guide.
 		GameData.Instance.settingData.limitedTimeOfferEndTime = DateTime.Now.AddHours(1);
@@ -89,7 +88,6 @@ public class MenuTests
 		// Yes quits (writing the saved flags); the badge stays hidden at the next start.
 		World.Run("click UIRoot/Beginning/btnExit", "frames 12", "click " + Popups + "ExitAppPopup/btnYes");
 		Assert.True(quit);
-		Host.onQuit = null;
 		World.Restart("MainMenu");
 		Assert.False(Active("UIRoot/Beginning/btnMoreGames/Badge"));
 	}

@@ -15,7 +15,6 @@ public class SelectTests
 
 	static void StartSelect(System.Action setProfile = null)
 	{
-		SceneManager.ShowShopImmedietlyInSelecting = false;
 		World.Start(null);
 		setProfile?.Invoke();
 		Host.LoadScene("Select");

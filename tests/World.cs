@@ -26,6 +26,8 @@ public static class World
 		CommonContainer.Scene.SelectedBoard = null;
 		CommonContainer.Scene.SelectedLevel = null;
 		Time.timeScale = 1;
+		SceneManager.ShowShopImmedietlyInSelecting = false;
+		Host.onQuit = null;
 		Output = new StringWriter();
 		Scenes.RegisterAll();
 		if (scene != null)

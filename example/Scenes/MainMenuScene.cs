@@ -9,6 +9,10 @@ public static class MainMenuScene
 	public static void Build()
 	{
 		Prefabs.Register();
+		// Start-up steps first: the saved profile gains new configuration, and the device tier is read
+		// before the menu's Start asks for it.
+		UIBuild.Go("ConfigChecker", null).AddComponent<ConfigChecker>();
+		UIBuild.Go("DeviceInfo", null).AddComponent<DeviceInfo>();
 		UIAtlas atlas = UIBuild.Atlas();
 		UIBuild.MainCamera();
 		MainMenuSceneMgr mgr = UIBuild.Go(CommonContainer.Constants.MainMenuSceneMgrName, null).AddComponent<MainMenuSceneMgr>();
@@ -83,7 +87,6 @@ public static class MainMenuScene
 		UIBuild.Add<FreeBonusLevel>(beginning, "FreeBonusLevel");
 
 		Transform debug = UIBuild.Go("Debug", root).transform;
-		debug.gameObject.AddComponent<DeviceInfo>();
 		UIBuild.Add<DebugCloseGuide>(debug, "btnCloseGuide");
 		UILabel perform = UIBuild.Label(debug, "Perform", "");
 		perform.gameObject.AddComponent<ShowPerform>().label = perform;

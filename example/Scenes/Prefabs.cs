@@ -4,7 +4,7 @@ using UnityEngine;
 
 public static class Prefabs
 {
-	/// <summary>Every clip the rider model must hold (CharacterAnimController, the menu preview), with a length.</summary>
+	/// <summary>Every clip the rider model must hold (CharacterAnimController, SkillController's stunts, the menu preview), with a length.</summary>
 	static readonly (string name, float length)[] riderClips =
 	{
 		("prepare-jiquan", 1.2f), ("prepare-baishou", 1.2f), ("prejump", 0.2f), ("jump", 0.5f),
@@ -12,7 +12,7 @@ public static class Prefabs
 		("speed-up", 0.8f), ("super-speed-up", 0.8f), ("slow-down-left", 0.5f), ("slow-down-right", 0.5f),
 		("stand-up-back", 1.5f), ("cheer", 2f), ("idle-air", 1f), ("rolling-vert-air", 0.8f),
 		("rolling-horiz-air", 0.8f), ("landing", 0.4f), ("prelanding", 0.3f), ("glide-idle", 1f),
-		("grab-right", 0.6f), ("xuanren-zhangwang", 2f),
+		("grab-right", 0.6f), ("grab-front", 0.6f), ("grab-left", 0.6f), ("dance", 1f), ("xuanren-zhangwang", 2f),
 	};
 
 	static readonly string[] handPaths =

@@ -22,13 +22,14 @@ public static class RaceScene
 		if (CommonContainer.Scene.SelectedCharacter == null)
 			CommonContainer.Scene.SelectedCharacter = GameData.Instance.playerData.characters[2];
 
-		// First: the racers' Awake looks their containers up in its map, and it sets the AI racers up (AIManager.Init).
+		// The HUD before the racers: InputController takes the joystick and the energy bar in its Awake and OnEnable.
+		GameObject uiRoot = new GameObject("UIRoot");
+		// Then the container, before the racers: their Awake looks them up in its map, and its Awake sets the AI racers
+		// up (AIManager.Init).
 		MainSceneContainer main = new GameObject("MainSceneContainer").AddComponent<MainSceneContainer>();
 		main.clearingSystem = new GameObject("ClearingSystem").AddComponent<ClearingSystem>();
 		main.aiManager = new GameObject("AIManager").AddComponent<AIManager>();
-
-		// The HUD before the racers: InputController takes the joystick and the energy bar in its Awake and OnEnable.
-		UIController ui = BuildUI(main);
+		UIController ui = BuildUI(uiRoot, main);
 		main.racetrackManager = BuildTrack(out Vector3 start);
 
 		main.chars = new GameObject[4];
@@ -109,8 +110,9 @@ public static class RaceScene
 
 	#region Racetrack
 	/// <summary>
-	/// Downhill along +z: a flat start, a 12 degree slope, a kicker (tagged "Feitai", a jump platform) over a 4 m drop, a
-	/// steep landing slope, a gentler one and a flat run-out with the finish line. The checking zones start the player's
+	/// Downhill along +z, about 150 m to the finish: a flat start, slopes easing into 10 degrees, a kicker (tagged
+	/// "Feitai", a jump platform) over a 10 m gap and 4 m drop, a steep landing slope, a gentler one and a flat run-out
+	/// with the finish line. The checking zones start the player's
 	/// wrong-way check after the start and end it before the finish. Returns where the player starts.
 	/// </summary>
 	static RaceTrackManager BuildTrack(out Vector3 start)
@@ -129,20 +131,21 @@ public static class RaceScene
 		// Gentle breaks, so the riders stay on the ground over them.
 		p = Slab(root.transform, "Slope0", p, 4f, 8f, points);
 		p = Slab(root.transform, "Slope1", p, 7f, 8f, points);
-		p = Slab(root.transform, "Slope2", p, 10f, 50f, points);
+		p = Slab(root.transform, "Slope2", p, 10f, 35f, points);
 		Zone(root.transform, "CheckWrongWayBegin", slopeStart, 4f, 4f).shouldBeginCheckWrongWay = true;
 		p = Slab(root.transform, "Kicker", p, -15f, 6f, points);
 		root.transform.Find("Kicker").gameObject.tag = "Feitai";
-		p = Slab(root.transform, "Landing", p + new Vector3(0, -4f, 10f), 20f, 30f, points);
-		p = Slab(root.transform, "Slope3", p, 10f, 70f, points);
+		p = Slab(root.transform, "Landing", p + new Vector3(0, -4f, 10f), 20f, 20f, points);
+		p = Slab(root.transform, "Slope3", p, 10f, 40f, points);
 		Vector3 flat = p;
-		p = Slab(root.transform, "RunOut", p, 0, 70f, points);
+		p = Slab(root.transform, "RunOut", p, 0, 100f, points);
 		Zone(root.transform, "CheckWrongWayEnd", flat, 0, 5f).isCancelCheckWrongWay = true;
 
-		GameObject finish = Child("LevelFinishTrigger", root.transform, flat + new Vector3(0, 4f, 20f));
+		// Tall, so a rider flying over the line crosses it too.
+		GameObject finish = Child("LevelFinishTrigger", root.transform, flat + new Vector3(0, 30f, 15f));
 		BoxCollider line = finish.AddComponent<BoxCollider>();
 		line.isTrigger = true;
-		line.size = new Vector3(trackWidth, 8f, 2f);
+		line.size = new Vector3(trackWidth, 60f, 2f);
 		finish.AddComponent<LevelFinishTrigger>();
 
 		manager.aiTrackPointsRoots = new[] { points };
@@ -184,7 +187,8 @@ public static class RaceScene
 	/// <summary>
 	/// A racer: a Rigidbody root with its navigator, controller, container and input; the children the container
 	/// builds the rider and board into (RollContainer, BoardContainer with the board's capsule), the camera target,
-	/// the controller's ground probes (head, mid, tail, level with the rider's hips), the board's head, mid and tail
+	/// the controller's ground probes (head, mid, tail: 0.85 m above the board's underside, within the 1 m that counts
+	/// as grounded), the board's head, mid and tail
 	/// points and the hand props, and the glider. The player also has a trigger of its own, so the wrong-way zones
 	/// see "Player".
 	/// </summary>
@@ -211,8 +215,14 @@ public static class RaceScene
 		container.SkillInputManager = skills;
 		ctrl.charContainer = container;
 		ctrl.collideSpeedDownCurve = new AnimationCurve(new Keyframe(0, 1), new Keyframe(1, 0));
-		ctrl.lerpVelo2Facing = System.Environment.GetEnvironmentVariable("HR_LERP") == "1";
-		if (System.Environment.GetEnvironmentVariable("HR_TS") != null) ctrl.turnSnappyness = float.Parse(System.Environment.GetEnvironmentVariable("HR_TS"));
+		// Tuned for the stand-in's frictionless ground. Each physics step the controller adds snappiness times the gap
+		// to its target velocity: above 1 it overshoots (above 2 without bound), so braking, speeding up and turning
+		// use 1. The velocity turns to the heading over a few steps, and riding straight on takes a fifth of the
+		// sideways slip away each step, or the slip a turn leaves flips from step to step (and grows at the super
+		// speed-up's snappiness of 2).
+		ctrl.lerpVelo2Facing = true;
+		ctrl.turnSnappyness = ctrl.slowDownSnappyness = ctrl.speedUpSnappyness = 1f;
+		ctrl.forwardAjustStrength = 10f;
 
 		Transform t = go.transform;
 		Local("RollContainer", t, Vector3.zero);
@@ -292,9 +302,9 @@ public static class RaceScene
 	/// UIRoot with the joystick container and the HUD (UIController): the energy bar, the count-down, timing and
 	/// frame-rate labels, the pause button, the fade texture and the skill buttons; and the popups.
 	/// </summary>
-	static UIController BuildUI(MainSceneContainer main)
+	static UIController BuildUI(GameObject uiRoot, MainSceneContainer main)
 	{
-		Transform root = new GameObject("UIRoot").AddComponent<UIRoot>().transform;
+		Transform root = uiRoot.AddComponent<UIRoot>().transform;
 		Local("InputUIContainer", root, Vector3.zero);
 		Add<NGUIJoystick>(root.Find("InputUIContainer"), "NguiJoystick").radius = 100f;
 

@@ -183,8 +183,18 @@ namespace UnityEngine
         internal static void LoadScene(string name)
         {
             pendingScene = null;
-            foreach (var go in objects.ToArray())
-                if (!go.m_Destroyed && go.m_Transform.m_Parent == null && !go.m_DontDestroy && !go.m_IsAssetRoot) DestroyObject(go);
+            var doomed = objects.FindAll(go => !go.m_Destroyed && go.m_Transform.m_Parent == null && !go.m_DontDestroy && !go.m_IsAssetRoot);
+            // As Unity closes a scene: every script hears OnDisable before any of its objects goes.
+            foreach (var root in doomed)
+                foreach (var g in root.Subtree())
+                    foreach (var c in g.m_Components.ToArray())
+                        if (c is MonoBehaviour mb && mb.m_EnabledState)
+                        {
+                            mb.m_EnabledState = false;
+                            var onDisable = Messages.Of(mb.GetType()).OnDisable;
+                            if (onDisable != null) Call(mb, onDisable, null);
+                        }
+            foreach (var go in doomed) DestroyObject(go);
             Compact();
             activeScene = name;
             if (!builders.TryGetValue(name, out var build))
