@@ -98,7 +98,7 @@ public class Commands
 	{
 		if (value == null) return "null";
 		if (value is UnityEngine.Object o) return o ? o.name : "null";
-		if (value is Array a) return "[" + a.Length + "]";
+		if (value is System.Collections.ICollection items) return "[" + items.Count + "]";
 		if (value is float f) return f.ToString("0.##", CultureInfo.InvariantCulture);
 		return value.ToString();
 	}

@@ -1,16 +1,14 @@
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The AI items left to choose from: at start, this object's children. Items are laid out from this
-/// object's origin one cellOffset apart and slide to their place (CharItemDragDrop.Tween).
+/// The AI items left to choose from: at start, this object's children.
 /// </summary>
-public class AlternativeCharContainer : UIDragDropContainer
+public class AlternativeCharContainer : CharItemContainer
 {
-	public Vector3 cellOffset = new Vector3(0f, -110f, 0f);
-
-	private readonly List<GameObject> items = new List<GameObject>();
+	public AlternativeCharContainer()
+	{
+		cellOffset = new Vector3(0f, -110f, 0f);
+	}
 
 	void Start()
 	{
@@ -21,57 +19,6 @@ public class AlternativeCharContainer : UIDragDropContainer
 			{
 				items.Add(child);
 			}
-		}
-	}
-
-	public void OnAddAiItem(GameObject item)
-	{
-		if (items.Contains(item))
-		{
-			return;
-		}
-		item.transform.parent = transform;
-		items.Add(item);
-		Place(item, items.Count - 1);
-	}
-
-	public void OnRemoveAiItem(GameObject item)
-	{
-		int index = items.IndexOf(item);
-		if (index < 0)
-		{
-			return;
-		}
-		items.RemoveAt(index);
-		for (int i = index; i < items.Count; i++)
-		{
-			Place(items[i], i);
-		}
-	}
-
-	private void Place(GameObject item, int index)
-	{
-		Vector3 target = cellOffset * index;
-		CharItemDragDrop dragDrop = item.GetComponent<CharItemDragDrop>();
-		if (dragDrop == null)
-		{
-			item.transform.localPosition = target;
-			return;
-		}
-		Vector3 start = item.transform.localPosition;
-		dragDrop.Tween(start, target);
-		StartCoroutine(FinishTween(dragDrop, Vector3.Distance(start, target) / Screen.width));
-	}
-
-	/// <summary>
-	/// CharItemDragDrop.Tween lasts one second per screen width; its item is put back at its depth after.
-	/// </summary>
-	private IEnumerator FinishTween(CharItemDragDrop dragDrop, float duration)
-	{
-		yield return new WaitForSeconds(duration);
-		if (dragDrop)
-		{
-			dragDrop.TweenFinish();
 		}
 	}
 }

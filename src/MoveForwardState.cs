@@ -5,35 +5,15 @@ using UnityEngine;
 /// keeps the rider going at its speed. Speeds up while the speed-up input is held, and shows the
 /// super speed-up while that runs.
 /// </summary>
-public class MoveForwardState : State<OnGroundState>
+public class MoveForwardState : GroundSubState
 {
-	private InputController inputCtrl;
-	private MCharacterController charCtrl;
-	private CharacterAnimController charAnimCtrl;
-	private CharacterContainer charContainer;
-
-	public override void Enter(OnGroundState onGroundState)
-	{
-		charContainer = onGroundState.charContainer;
-		inputCtrl = charContainer.inputCtrl;
-		charCtrl = charContainer.charCtrl;
-		charAnimCtrl = charContainer.charAnimCtrl;
-		charContainer.CurrChildState = CharacterContainer.ChildState.MoveForward;
-	}
+	public MoveForwardState() : base(CharacterContainer.ChildState.MoveForward) { }
 
 	public override void Execute(OnGroundState onGroundState)
 	{
-		switch (inputCtrl.CurrOnGroundInputting)
+		if (Leave(onGroundState))
 		{
-			case InputController.OnGroundInputting.Left:
-				onGroundState.StateMachine.ChangeState(onGroundState.turningLeftState);
-				return;
-			case InputController.OnGroundInputting.Right:
-				onGroundState.StateMachine.ChangeState(onGroundState.turningRightState);
-				return;
-			case InputController.OnGroundInputting.SlowDown:
-				onGroundState.StateMachine.ChangeState(onGroundState.slowDownState);
-				return;
+			return;
 		}
 
 		// The child state is only set when it changes, since each set replays the riding sound.

@@ -4,37 +4,17 @@ using UnityEngine;
 /// Ground sub-state for turning left while the stick points left; other input moves on to the
 /// matching ground state (no input rides straight on).
 /// </summary>
-public class TurningLeftState : State<OnGroundState>
+public class TurningLeftState : GroundSubState
 {
-	private InputController inputCtrl;
-	private MCharacterController charCtrl;
-	private CharacterAnimController charAnimCtrl;
-
-	public override void Enter(OnGroundState onGroundState)
-	{
-		inputCtrl = onGroundState.charContainer.inputCtrl;
-		charCtrl = onGroundState.charContainer.charCtrl;
-		charAnimCtrl = onGroundState.charContainer.charAnimCtrl;
-		onGroundState.charContainer.CurrChildState = CharacterContainer.ChildState.TurnLeft;
-	}
+	public TurningLeftState() : base(CharacterContainer.ChildState.TurnLeft) { }
 
 	public override void Execute(OnGroundState onGroundState)
 	{
-		switch (inputCtrl.CurrOnGroundInputting)
+		if (Leave(onGroundState))
 		{
-			case InputController.OnGroundInputting.Left:
-				charCtrl.TurningLeft();
-				charAnimCtrl.TurningLeft();
-				return;
-			case InputController.OnGroundInputting.Right:
-				onGroundState.StateMachine.ChangeState(onGroundState.turningRightState);
-				return;
-			case InputController.OnGroundInputting.SlowDown:
-				onGroundState.StateMachine.ChangeState(onGroundState.slowDownState);
-				return;
-			default:
-				onGroundState.StateMachine.ChangeState(onGroundState.moveforwardState);
-				return;
+			return;
 		}
+		charCtrl.TurningLeft();
+		charAnimCtrl.TurningLeft();
 	}
 }
