@@ -7,6 +7,15 @@ using UnityEngine;
 public class GuideManager : MonoBehaviour
 {
 	/// <summary>
+	/// The guide goes on through the scenes (the select scene's DebugCloseGuide ends it there; the menu
+	/// finds it again on coming back).
+	/// </summary>
+	void Awake()
+	{
+		DontDestroyOnLoad(gameObject);
+	}
+
+	/// <summary>
 	/// Ends the guide: the menu and in-race tutorials count as done (saved), and the guide goes away.
 	/// </summary>
 	public void SetGuideOver()
