@@ -39,6 +39,14 @@ public static class Prefabs
 		}
 		Host.CreatePrefab("Guide/GuideManager", "GuideManager").AddComponent<GuideManager>();
 		Host.CreatePrefab("Effects/SnowEffect", "SnowEffect").AddComponent<ParticleSystem>();
+		// The reward video's loading panel (CytarenSdk.OnVideoLoadResult), hidden until a video reports.
+		GameObject loading = Host.CreatePrefab("Ads/LoadingVideoAdsProcess", "LoadingVideoAdsProcess");
+		GameObject panel = Path(loading.transform, "LoadingAds/Result").gameObject;
+		panel.AddComponent<UnityEngine.UI.Text>();
+		panel.transform.parent.gameObject.SetActive(false);
+		LoadingVideoAdsProcess process = loading.AddComponent<LoadingVideoAdsProcess>();
+		process.loading_result = panel;
+		process.loading_ads = panel.transform.parent.gameObject;
 	}
 
 	static void Rider(string model)

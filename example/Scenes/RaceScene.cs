@@ -378,12 +378,14 @@ public static class RaceScene
 		foreach (string button in new[] { "musicButton", "soundButton", "stickOrTiltButton" })
 			Set(pause, button, Toggle(pause.transform, "Btn" + char.ToUpper(button[0]) + button.Substring(1, button.Length - 7)));
 		manager.pausePopup = pause;
+		pause.gameObject.AddComponent<ShowBigBanner>();   // the pause and result screens show the big ad
 
 		PopupBase result = Popup<PopupBase>(m, "ClearingPopup");
 		clearing.rankLabel = Label(result.transform, "lblRank", "");
 		clearing.timeLabel = Label(result.transform, "lblTime", "");
 		clearing.scoreLabel = Label(result.transform, "lblScore", "");
 		manager.clearingPopup = result;
+		result.gameObject.AddComponent<ShowBigBanner>();
 
 		ClearingTutorialPopup tutorial = Popup<ClearingTutorialPopup>(m, "ClearingTutorialPopup");
 		tutorial.backButton = Button(tutorial.transform, "BtnBack");
