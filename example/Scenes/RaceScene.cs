@@ -1,7 +1,6 @@
 // The race scenes (GameScene_USA and the other maps; the level comes from the scene name, MainSceneContainer): the
 // player and three AI racers, a racetrack of colliders sloping down over a jump to the finish line, the HUD, the
 // popups and the camera, wired the way the race scripts expect. Their own Awake and Start do the rest.
-using System.Reflection;
 using UnityEngine;
 
 public static class RaceScene
@@ -95,17 +94,6 @@ public static class RaceScene
 		go.transform.parent = parent;
 		go.transform.localPosition = localPosition;
 		return go;
-	}
-
-	static T Add<T>(Transform parent, string name) where T : Component
-	{
-		return Local(name, parent, Vector3.zero).AddComponent<T>();
-	}
-
-	/// <summary>Sets a field the scripts keep private ([SerializeField]).</summary>
-	static void Set(object target, string field, object value)
-	{
-		target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
 	}
 
 	#region Racetrack
@@ -243,8 +231,8 @@ public static class RaceScene
 		if (isAi)
 		{
 			AINavigation navi = go.GetComponent<AINavigation>();
-			Set(navi, "inputCtrl", input);
-			Set(navi, "charContainer", container);
+			UIBuild.Set(navi, "inputCtrl", input);
+			UIBuild.Set(navi, "charContainer", container);
 		}
 		return go;
 	}
@@ -264,11 +252,11 @@ public static class RaceScene
 		effects.boardTail = player.boardTail.gameObject;
 		effects.skidmarks = new GameObject("Skidmarks").AddComponent<Skidmarks>();
 		effects.slowdownClip = new AnimationClip("slow-down-left", 0.5f);
-		effects.boardFrontTrail = Add<TrailRenderer>(player.boardHead, "FrontTrail");
-		effects.boardBackTrail = Add<TrailRenderer>(player.boardTail, "BackTrail");
-		effects.leftHandTrail = Add<TrailRenderer>(player.leftHand, "HandTrail");
-		effects.rightHandTrail = Add<TrailRenderer>(player.rightHand, "HandTrail");
-		effects.skidSmokeLegacy = Add<ParticleEmitter>(t, "SkidSmoke");
+		effects.boardFrontTrail = UIBuild.Add<TrailRenderer>(player.boardHead, "FrontTrail");
+		effects.boardBackTrail = UIBuild.Add<TrailRenderer>(player.boardTail, "BackTrail");
+		effects.leftHandTrail = UIBuild.Add<TrailRenderer>(player.leftHand, "HandTrail");
+		effects.rightHandTrail = UIBuild.Add<TrailRenderer>(player.rightHand, "HandTrail");
+		effects.skidSmokeLegacy = UIBuild.Add<ParticleEmitter>(t, "SkidSmoke");
 		effects.skidSmokeLegacy.gameObject.SetActive(false);
 		effects.speedUpImage = Local("SpeedUpImage", t, new Vector3(0, 1f, 1.5f));
 		effects.speedUpImage.AddComponent<IgnoreParentScaling>();
@@ -284,16 +272,9 @@ public static class RaceScene
 	#endregion
 
 	#region HUD and popups
-	static UILabel Label(Transform parent, string name, string text)
-	{
-		UILabel label = Add<UILabel>(parent, name);
-		label.text = text;
-		return label;
-	}
-
 	static UIButton Button(Transform parent, string name)
 	{
-		UIButton button = Add<UIButton>(parent, name);
+		UIButton button = UIBuild.Button(parent, name);
 		button.gameObject.AddComponent<UISprite>();
 		return button;
 	}
@@ -306,55 +287,34 @@ public static class RaceScene
 	{
 		Transform root = uiRoot.AddComponent<UIRoot>().transform;
 		Local("InputUIContainer", root, Vector3.zero);
-		Add<NGUIJoystick>(root.Find("InputUIContainer"), "NguiJoystick").radius = 100f;
+		UIBuild.Add<NGUIJoystick>(root.Find("InputUIContainer"), "NguiJoystick").radius = 100f;
 
-		UIController ui = Add<UIController>(root, "UIController");
+		UIController ui = UIBuild.Add<UIController>(root, "UIController");
 		Transform t = ui.transform;
 		Transform top = Local("TopPanel", t, new Vector3(0, 320f, 0)).transform;
-		UISprite energy = Add<UISprite>(top, "sptEnergy");
-		foreach (string part in new[] { "sptGlowOut", "sptGlowIn", "sptLightning" }) Add<UISprite>(energy.transform, part);
+		UISprite energy = UIBuild.Add<UISprite>(top, "sptEnergy");
+		foreach (string part in new[] { "sptGlowOut", "sptGlowIn", "sptLightning" }) UIBuild.Add<UISprite>(energy.transform, part);
 		energy.gameObject.AddComponent<EnergySpriteManager>();
-		ui.timingLabel = Label(top, "lblTiming", "00:00");
-		ui.countDownLabel = Label(t, "lblCountDown", "");
+		ui.timingLabel = UIBuild.Label(top, "lblTiming", "00:00");
+		ui.countDownLabel = UIBuild.Label(t, "lblCountDown", "");
 		ui.pauseButton = Button(t, "BtnPause");
-		UILabel fps = Label(t, "lblFPS", "");
+		UILabel fps = UIBuild.Label(t, "lblFPS", "");
 		fps.gameObject.AddComponent<HUDFPS>().fpsLabel = fps;
-		Add<UITexture>(t, "texFade");
+		UIBuild.Add<UITexture>(t, "texFade");
 
-		SkillInputManager skills = Add<SkillInputManager>(t, "SkillInputManager");
+		SkillInputManager skills = UIBuild.Add<SkillInputManager>(t, "SkillInputManager");
 		ui.skillInputManager = skills;
-		skills.danceSkillButton = Add<SkillBtn>(skills.transform, "BtnDance");
-		skills.leftSkillButton = Add<SkillBtn>(skills.transform, "BtnGrabLeft");
-		skills.rightSkillButton = Add<SkillBtn>(skills.transform, "BtnGrabRight");
-		skills.jumpButton = Add<JumpBtn>(skills.transform, "BtnJump");
-		Add<UISprite>(skills.jumpButton.transform, "sptPressed");
+		skills.danceSkillButton = UIBuild.Add<SkillBtn>(skills.transform, "BtnDance");
+		skills.leftSkillButton = UIBuild.Add<SkillBtn>(skills.transform, "BtnGrabLeft");
+		skills.rightSkillButton = UIBuild.Add<SkillBtn>(skills.transform, "BtnGrabRight");
+		skills.jumpButton = UIBuild.Add<JumpBtn>(skills.transform, "BtnJump");
+		UIBuild.Add<UISprite>(skills.jumpButton.transform, "sptPressed");
 		// Not handed to SkillInputManager, which would keep it hidden: nothing in the race shows it again.
-		GlideBtn glide = Add<GlideBtn>(t, "BtnGlide");
-		glide.pressingSprite = Add<UISprite>(glide.transform, "sptPressed");
+		GlideBtn glide = UIBuild.Add<GlideBtn>(t, "BtnGlide");
+		glide.pressingSprite = UIBuild.Add<UISprite>(glide.transform, "sptPressed");
 
 		main.popupManager = BuildPopups(root, main.clearingSystem);
 		return ui;
-	}
-
-	/// <summary>A popup under the manager, inactive, with its dimmer and its show (group 0) and hide (group 1) tweens.</summary>
-	static T Popup<T>(Transform manager, string name) where T : PopupBase
-	{
-		GameObject go = Local(name, manager, Vector3.zero);
-		go.SetActive(false);
-		T popup = go.AddComponent<T>();
-		popup.dimmer = Local("Dimmer", go.transform, Vector3.zero);
-		popup.dimmer.SetActive(false);
-		for (int group = 0; group < 2; group++)
-		{
-			TweenPosition tween = go.AddComponent<TweenPosition>();
-			tween.tweenGroup = group;
-			tween.duration = 0.3f;
-			tween.from = group == 0 ? new Vector3(0, -720f, 0) : Vector3.zero;
-			tween.to = group == 0 ? Vector3.zero : new Vector3(0, -720f, 0);
-			tween.enabled = false;
-		}
-		popup.tweener = go.AddComponent<UIPlayTween>();
-		return popup;
 	}
 
 	/// <summary>An on/off button of the pause popup: its "On" and "Off" sprites swap (ChangeBtnState).</summary>
@@ -362,42 +322,41 @@ public static class RaceScene
 	{
 		UIButton button = Button(parent, name);
 		ChangeBtnState state = button.gameObject.AddComponent<ChangeBtnState>();
-		Set(state, "selectedWidget", Add<UISprite>(button.transform, "On"));
-		Set(state, "unselectedWidget", Add<UISprite>(button.transform, "Off"));
+		UIBuild.Set(state, "selectedWidget", UIBuild.Add<UISprite>(button.transform, "On"));
+		UIBuild.Set(state, "unselectedWidget", UIBuild.Add<UISprite>(button.transform, "Off"));
 		return button;
 	}
 
 	static PopupManager BuildPopups(Transform root, ClearingSystem clearing)
 	{
-		PopupManager manager = Add<PopupManager>(root, "PopupManager");
-		Transform m = manager.transform;
+		PopupManager manager = UIBuild.Add<PopupManager>(root, "PopupManager");
 
-		PausePopup pause = Popup<PausePopup>(m, "PausePopup");
+		PausePopup pause = UIBuild.Popup<PausePopup>(manager, "PausePopup");
 		foreach (string button in new[] { "resumeButton", "mainMenuButton", "retryButton", "objectiveButton" })
-			Set(pause, button, Button(pause.transform, "Btn" + char.ToUpper(button[0]) + button.Substring(1, button.Length - 7)));
+			UIBuild.Set(pause, button, Button(pause.transform, "Btn" + char.ToUpper(button[0]) + button.Substring(1, button.Length - 7)));
 		foreach (string button in new[] { "musicButton", "soundButton", "stickOrTiltButton" })
-			Set(pause, button, Toggle(pause.transform, "Btn" + char.ToUpper(button[0]) + button.Substring(1, button.Length - 7)));
+			UIBuild.Set(pause, button, Toggle(pause.transform, "Btn" + char.ToUpper(button[0]) + button.Substring(1, button.Length - 7)));
 		manager.pausePopup = pause;
 		pause.gameObject.AddComponent<ShowBigBanner>();   // the pause and result screens show the big ad
 
-		PopupBase result = Popup<PopupBase>(m, "ClearingPopup");
-		clearing.rankLabel = Label(result.transform, "lblRank", "");
-		clearing.timeLabel = Label(result.transform, "lblTime", "");
-		clearing.scoreLabel = Label(result.transform, "lblScore", "");
+		PopupBase result = UIBuild.Popup<PopupBase>(manager, "ClearingPopup");
+		clearing.rankLabel = UIBuild.Label(result.transform, "lblRank", "");
+		clearing.timeLabel = UIBuild.Label(result.transform, "lblTime", "");
+		clearing.scoreLabel = UIBuild.Label(result.transform, "lblScore", "");
 		manager.clearingPopup = result;
 		result.gameObject.AddComponent<ShowBigBanner>();
 
-		ClearingTutorialPopup tutorial = Popup<ClearingTutorialPopup>(m, "ClearingTutorialPopup");
+		ClearingTutorialPopup tutorial = UIBuild.Popup<ClearingTutorialPopup>(manager, "ClearingTutorialPopup");
 		tutorial.backButton = Button(tutorial.transform, "BtnBack");
 		manager.clearingTutorialPopup = tutorial;
 
-		PopupBase objective = Popup<PopupBase>(m, "ObjectivePopup");
+		PopupBase objective = UIBuild.Popup<PopupBase>(manager, "ObjectivePopup");
 		manager.objectiveItems = new ObjectiveItem[3];
 		for (int i = 0; i < 3; i++)
 		{
-			ObjectiveItem item = Add<ObjectiveItem>(objective.transform, "Objective" + i);
-			Set(item, "content", Label(item.transform, "lblContent", ""));
-			Set(item, "finished", Local("Finished", item.transform, Vector3.zero));
+			ObjectiveItem item = UIBuild.Add<ObjectiveItem>(objective.transform, "Objective" + i);
+			UIBuild.Set(item, "content", UIBuild.Label(item.transform, "lblContent", ""));
+			UIBuild.Set(item, "finished", Local("Finished", item.transform, Vector3.zero));
 			manager.objectiveItems[i] = item;
 		}
 		manager.objectiveGoButton = Button(objective.transform, "BtnGo");
