@@ -22,11 +22,17 @@ public class CoinManager
 	}
 
 	/// <summary>
-	/// Adds num (negative takes away); with save, the profile is saved and written to disk.
+	/// Adds num (negative takes away) and shows it on the scene's coin label; with save, the profile
+	/// is saved and written to disk.
 	/// </summary>
 	public void AddCoin(int num, bool save)
 	{
 		GameData.Instance.playerData.coin += num;
+		MoreCoin moreCoin = UnityEngine.Object.FindObjectOfType(typeof(MoreCoin)) as MoreCoin;
+		if (moreCoin)
+		{
+			moreCoin.UpdateLabel(GameData.Instance.playerData.coin);
+		}
 		if (save)
 		{
 			GameData.Instance.Save();

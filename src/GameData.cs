@@ -28,8 +28,10 @@ public class GameData
 	{
 		settingData = RWData.Load<SettingData> (SettingData.prefsKey);
 		playerData = RWData.Load<PlayerData> (PlayerData.prefsKey);
-		// Saving right after loading persists defaults that Load may have created for missing
-		// keys.
+		// The profile is first loaded once per start of the app.
+		settingData.openGameCnt++;
+		// Saving right after loading persists the count and defaults that Load may have created
+		// for missing keys.
 		Save ();
 	}
 	

@@ -202,6 +202,10 @@ public class MainMenuSceneMgr : MonoBehaviour {
 				
 			}
 		}
+		// Shows the profile's rider, looping its clip.
+		GameObject selected = charObjs[GameData.Instance.playerData.selectedCharIdx];
+		selected.SetActiveRecursively(true);
+		selected.GetComponent<Animation>().Play();
 	}
 	
 	void LoadBoards()
@@ -227,5 +231,9 @@ public class MainMenuSceneMgr : MonoBehaviour {
 				temp.SetActiveRecursively(false);
 			}
 		}
+		// Shows the profile's board, looping its clip.
+		GameObject selected = boardObjs[GameData.Instance.playerData.selectedBoardIdx];
+		selected.SetActiveRecursively(true);
+		selected.GetComponent<Animation>().Play();
 	}
 }

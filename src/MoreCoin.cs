@@ -4,7 +4,7 @@ public class MoreCoin : MonoBehaviour {
     public UILabel coinLabel;
 	
 	void Awake(){
-		// The coin count is read only once here; later changes must be pushed in through
+		// The coin count is read here; CoinManager.AddCoin pushes later changes in through
 		// UpdateLabel.
 		UpdateLabel(GameData.Instance.playerData.coin);
 	}

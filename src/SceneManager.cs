@@ -42,7 +42,7 @@ public static class SceneManager
 	}
 
 	/// <summary>
-	/// One step back: race to select, select to main menu; from the main menu the app quits.
+	/// One step back: race to select, select to main menu; the main menu opens its exit popup.
 	/// </summary>
 	public static void Back()
 	{
@@ -57,7 +57,7 @@ public static class SceneManager
 		}
 		else
 		{
-			Application.Quit();
+			MainMenuSceneMgr.Instance.popMgr.GetComponentsInChildren<ExitAppPopup>(true)[0].Show();
 		}
 	}
 

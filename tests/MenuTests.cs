@@ -23,12 +23,14 @@ public class MenuTests
 	static bool Active(string path) => World.Find(path).activeInHierarchy;
 
 	[Fact]
-	public void MainMenuStart_SetsOfferEnd_BuildsPreviews_GuideUntilTutorialOver_EscapeClosesPopupThenGoesBack()
+	public void MainMenuStart_SetsOfferEnd_ShowsSelectedPreviews_GuideUntilTutorialOver_EscapeClosesPopupThenOpensExit_CountsOpens()
 	{
 		string printed = Stdout(() => World.Start("MainMenu"));
 		Assert.Contains("flurryLogEvent(\"FirstEnterGame\")", printed);
 		SettingData settings = GameData.Instance.settingData;
 		Assert.False(settings.isFirstOpenGame);
+		Assert.Equal(1, settings.openGameCnt);
+		Assert.DoesNotContain("showFullScreenSmall()", printed);
 		Assert.InRange((settings.limitedTimeOfferEndTime - DateTime.Now).TotalHours, 47.99, 48);
 		World.Run("frames 1");
 		MainMenuSceneMgr mgr = World.Get<MainMenuSceneMgr>("MainMenuSceneMgr");
@@ -37,24 +39,37 @@ public class MenuTests
 		Assert.All(mgr.charObjs.Concat(mgr.boardObjs), o => Assert.Same(mgr.playerObj.transform, o.transform.parent));
 		Assert.Null(mgr.charObjs[0].transform.Find(CommonContainer.Constants.BoardPath));
 		Assert.NotNull(UnityEngine.Object.FindObjectOfType<GuideManager>());
+		// Only the profile's rider and board show, looping their clips.
+		Assert.Equal(new[] { true, false, false, false, false, false }, mgr.charObjs.Select(c => c.activeSelf));
+		Assert.Equal(new[] { true, false, false, false }, mgr.boardObjs.Select(b => b.activeSelf));
+		Assert.True(mgr.charObjs[0].GetComponent<Animation>()["xuanren-zhangwang"].enabled);
+		Assert.True(mgr.boardObjs[0].GetComponent<Animation>()["board-show"].enabled);
 
 		bool quit = false;
 		Host.onQuit = () => quit = true;
-		// During the tutorial Escape does nothing; once the guide ends it closes the top popup, then goes back.
+		// During the tutorial Escape does nothing; once the guide ends it closes the top popup, else opens the exit popup.
 		World.Run("click UIRoot/Beginning/btnCredits", "frames 12", "key Escape", "frames 12");
 		Assert.True(Active(Popups + "CreditPopup"));
 		World.Run("click UIRoot/Debug/btnCloseGuide", "key Escape", "frames 12");
 		Assert.False(Active(Popups + "CreditPopup"));
+		World.Run("key Escape", "frames 12");
+		Assert.True(Active(Popups + "ExitAppPopup"));
+		World.Run("key Escape", "frames 12");
+		Assert.False(Active(Popups + "ExitAppPopup"));
 		Assert.False(quit);
-		World.Run("key Escape", "frames 1");
-		Assert.True(quit);
 
-		// A later start keeps the saved offer end and starts no guide.
+		// A later start keeps the saved offer end, starts no guide, shows the saved preview and the start ad.
 		GameData.Instance.settingData.limitedTimeOfferEndTime = DateTime.Now.AddHours(1);
+		GameData.Instance.playerData.selectedCharIdx = 2;
 		GameData.Instance.Save();
-		World.Restart("MainMenu");
+		Platform.isFullScreenSmallShowed = false;
+		printed = Stdout(() => World.Restart("MainMenu"));
 		Assert.InRange((GameData.Instance.settingData.limitedTimeOfferEndTime - DateTime.Now).TotalHours, 0.9, 1);
 		Assert.Null(UnityEngine.Object.FindObjectOfType<GuideManager>());
+		Assert.True(Active("Player/Yuki"));
+		Assert.False(Active("Player/Aki"));
+		Assert.Equal(2, GameData.Instance.settingData.openGameCnt);
+		Assert.Contains("showFullScreenSmall()", printed);
 	}
 
 	[Fact]
@@ -76,6 +91,10 @@ public class MenuTests
 		Assert.True(Active("UIRoot/Beginning/btnMoreGames/Badge"));
 		World.Run("click UIRoot/Beginning/btnMoreGames");
 		Assert.False(Active("UIRoot/Beginning/btnMoreGames/Badge"));
+
+		// A change of coins shows on the coin label.
+		CoinManager.Instance.AddCoin(500, false);
+		Assert.Equal(GameData.Instance.playerData.coin.ToString(), World.Get<UILabel>("UIRoot/TopPanel/btnMoreCoin/Label").text);
 
 		// The menu has no shop: the select scene opens on it, and closing it comes back.
 		World.Run("click UIRoot/TopPanel/btnMoreCoin", "frames 2");

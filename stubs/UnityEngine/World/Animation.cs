@@ -117,6 +117,9 @@ namespace UnityEngine
             return true;
         }
 
+        /// <summary>Plays the default clip (clip), by its name.</summary>
+        public bool Play() { return clip != null && Play(clip.name); }
+
         /// <summary>Fades the state in to weight 1 over fadeLength seconds and the others (by mode) out, then stops them.</summary>
         public void CrossFade(string animation, float fadeLength = 0.3f, PlayMode mode = PlayMode.StopSameLayer)
         {
