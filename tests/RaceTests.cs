@@ -208,6 +208,8 @@ public class RaceTests
 		World.Run("key Escape", "frames 2");
 		Assert.True(Time.timeScale == 1 && Active(Popups + "ClearingPopup"), "Escape leaves the clearing popup alone");
 		int time = Mathf.RoundToInt(race.LevelTimeUsed);
+		World.Run("click " + Popups + "ClearingPopup/BtnRetry", "frames 1");
+		Assert.True(World.Get<UILabel>(Hud + "lblCountDown").text == "3" && PlayerTransform.position.z == 0, "Retry counts down again at the start");
 		World.Restart(null);                    // what was saved
 		LevelPerform perform = GameData.Instance.playerData.levelPerforms.Find(p => p.Id == 2);
 		Assert.True(perform.Finished);
@@ -364,6 +366,8 @@ public class RaceTests
 		LevelPerform perform = GameData.Instance.playerData.levelPerforms.Find(p => p.Id == 2);
 		Assert.Equal(new[] { 2, 15, 50, 2 }, new[] { perform.Rank, perform.Time, perform.Score, perform.StarNum });
 		Assert.Equal("3", World.Get<UILabel>(Popups + "ClearingPopup/lblRank").text);
+		World.Run("click " + Popups + "ClearingPopup/BtnBack", "frames 1");
+		Assert.Equal(SceneManager.SelectSceneName, UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
 	}
 
 	[Fact]
@@ -377,8 +381,10 @@ public class RaceTests
 		Until(() => Started, 400, "the race starts again");
 		World.Run("frames 20");
 		Assert.True(PlayerTransform.position.z > 3, "and runs");
-		World.Run("key Escape", "frames 2", "click " + Popups + "PausePopup/BtnMainMenu");
+		World.Run("key Escape", "frames 2");
+		Assert.DoesNotContain("[Error]", DemoTests.Log(() => World.Run("click " + Popups + "PausePopup/BtnMainMenu", "frames 1")));
 		Assert.Equal(SceneManager.SelectSceneName, UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+		Assert.Null(UnityEngine.Object.FindObjectOfType<MainSceneContainer>());
 		Assert.Equal(1f, Time.timeScale);
 	}
 

@@ -43,7 +43,7 @@ public class SelectTests
 		World.Run("click " + Grid + "Level1", "click " + Grid + "Level1/btnGo", "frames 12");
 		Assert.True(Active(Popups + "ObjectivePopup"));
 		Assert.Equal(new[] { true, false, false }, new[] { 1, 2, 3 }.Select(i => Active(Popups + "ObjectivePopup/Objective" + i + "/Done")));
-		World.Run("click " + Popups + "ObjectivePopup/btnGo");
+		World.Run("click " + Popups + "ObjectivePopup/btnGo", "frames 1");
 		Assert.Equal("GameScene_USA", Scene);
 		Assert.Equal(1, CommonContainer.Scene.SelectedLevel.level_id);
 		Assert.Equal("Aki", CommonContainer.Scene.SelectedCharacter.Name);

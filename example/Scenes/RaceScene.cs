@@ -272,9 +272,9 @@ public static class RaceScene
 	#endregion
 
 	#region HUD and popups
-	static UIButton Button(Transform parent, string name)
+	static UIButton Button(Transform parent, string name, EventDelegate.Callback onClick = null)
 	{
-		UIButton button = UIBuild.Button(parent, name);
+		UIButton button = UIBuild.Button(parent, name, onClick);
 		button.gameObject.AddComponent<UISprite>();
 		return button;
 	}
@@ -313,7 +313,7 @@ public static class RaceScene
 		GlideBtn glide = UIBuild.Add<GlideBtn>(t, "BtnGlide");
 		glide.pressingSprite = UIBuild.Add<UISprite>(glide.transform, "sptPressed");
 
-		main.popupManager = BuildPopups(root, main.clearingSystem);
+		main.popupManager = BuildPopups(root, main);
 		return ui;
 	}
 
@@ -327,8 +327,9 @@ public static class RaceScene
 		return button;
 	}
 
-	static PopupManager BuildPopups(Transform root, ClearingSystem clearing)
+	static PopupManager BuildPopups(Transform root, MainSceneContainer main)
 	{
+		ClearingSystem clearing = main.clearingSystem;
 		PopupManager manager = UIBuild.Add<PopupManager>(root, "PopupManager");
 
 		PausePopup pause = UIBuild.Popup<PausePopup>(manager, "PausePopup");
@@ -343,6 +344,8 @@ public static class RaceScene
 		clearing.rankLabel = UIBuild.Label(result.transform, "lblRank", "");
 		clearing.timeLabel = UIBuild.Label(result.transform, "lblTime", "");
 		clearing.scoreLabel = UIBuild.Label(result.transform, "lblScore", "");
+		Button(result.transform, "BtnRetry", main.Retry);
+		Button(result.transform, "BtnBack", SceneManager.SwitchToSelecting);
 		manager.clearingPopup = result;
 		result.gameObject.AddComponent<ShowBigBanner>();
 

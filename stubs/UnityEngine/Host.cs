@@ -5,7 +5,8 @@
 // One frame (RunFrame) = 0.02 s of real time, in this order: a pending scene load; the clocks advance; Start for new
 // scripts; fixed steps (FixedUpdate on all, then Physics.Simulate); Update; coroutines (yield null / WaitForSeconds)
 // and Invoke/InvokeRepeating; Animation.AdvanceAll; LateUpdate; WaitForEndOfFrame coroutines; pending Destroy; a scene
-// load asked for during the frame.
+// load asked for during the frame. SceneManager.LoadScene always waits for one of these two loads; Host.LoadScene (the
+// host's first scene) waits only inside a frame.
 using System;
 
 namespace UnityEngine
