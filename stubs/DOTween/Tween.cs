@@ -18,7 +18,6 @@ namespace DG.Tweening
 		OutSine,
 		InOutSine,
 		InQuad,
-		OutQuad,
 		InOutQuad,
 		InCubic,
 		OutCubic,

@@ -5,12 +5,6 @@ public class BetterList<T>
 	public T[] buffer;
 	public int size = 0;
 
-	public T this[int i]
-	{
-		get { return buffer[i]; }
-		set { buffer[i] = value; }
-	}
-
 	public void Add(T item)
 	{
 		if (buffer == null) buffer = new T[8];

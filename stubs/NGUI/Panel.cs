@@ -22,7 +22,6 @@ public class UIScrollView : MonoBehaviour
 	{
 		Horizontal,
 		Vertical,
-		Unrestricted,
 	}
 
 	public Movement movement = Movement.Horizontal;
@@ -68,8 +67,4 @@ public class UIDragScrollView : MonoBehaviour
 	public UIScrollView scrollView;
 }
 
-public class UIDragDropContainer : MonoBehaviour
-{
-	/// <summary>Where items dropped on this container are parented (this object when null).</summary>
-	public Transform reparentTarget;
-}
+public class UIDragDropContainer : MonoBehaviour { }

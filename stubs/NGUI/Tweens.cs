@@ -16,9 +16,6 @@ public abstract class UITweener : MonoBehaviour
 	[SerializeField] float mFactor = 0f;
 	[SerializeField] bool mForward = true;
 
-	/// <summary>Progress of the tween, 0 at its start and 1 at its end.</summary>
-	public float factor { get { return mFactor; } }
-
 	/// <summary>Puts the tween back at the start of its current direction and applies that value.</summary>
 	public void ResetToBeginning()
 	{
@@ -27,8 +24,6 @@ public abstract class UITweener : MonoBehaviour
 	}
 
 	public void PlayForward() { Play(true); }
-
-	public void PlayReverse() { Play(false); }
 
 	/// <summary>Plays from the current factor in that direction.</summary>
 	public void Play(bool forward)

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine's coroutine types (see README): YieldInstruction, WaitForSeconds (scaled time),
-// WaitForEndOfFrame and Coroutine, and the scheduler that resumes coroutines and runs Invoke/InvokeRepeating in the
+// WaitForEndOfFrame and Coroutine, and the scheduler that resumes coroutines and runs InvokeRepeating in the
 // frame loop. A coroutine runs to its first yield when started; `yield return null` (or any other value) resumes it in
 // the next frame after Update, WaitForSeconds once that much scaled time has passed, WaitForEndOfFrame after
 // LateUpdate, a Coroutine when that one has ended, an IEnumerator runs as a nested coroutine. Coroutines end when their
@@ -24,7 +24,6 @@ namespace UnityEngine
     {
         internal MonoBehaviour m_Owner;
         internal string m_MethodName;
-        internal IEnumerator m_Routine;
         internal readonly Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
         internal bool m_Done;
         internal int m_Wait;           // one of the kWait values below
@@ -58,7 +57,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            var co = new Coroutine { m_Owner = owner, m_MethodName = methodName, m_Routine = routine };
+            var co = new Coroutine { m_Owner = owner, m_MethodName = methodName };
             co.m_Stack.Push(routine);
             s_Running.Add(co);
             Step(co);
@@ -130,11 +129,6 @@ namespace UnityEngine
         internal static void AddInvoke(MonoBehaviour owner, string method, float time, float rate)
         {
             s_Invokes.Add(new Invocation { owner = owner, method = method, due = Time.s_Time + time, rate = rate });
-        }
-
-        internal static void CancelInvoke(MonoBehaviour owner, string method)
-        {
-            foreach (var i in s_Invokes) if (i.owner == owner && (method == null || i.method == method)) i.cancelled = true;
         }
 
         /// <summary>Calls the invokes that are due (each at most once a frame), whether the object is active or not.</summary>

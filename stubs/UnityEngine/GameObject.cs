@@ -161,14 +161,6 @@ namespace UnityEngine
         }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return InChildren<T>(includeInactive, false).ToArray(); }
 
-        public T GetComponentInParent<T>()
-        {
-            for (var t = m_Transform; t != null; t = t.m_Parent)
-                if (t.m_GameObject.activeInHierarchy)
-                    foreach (var c in t.m_GameObject.m_Components) if (c is T x) return x;
-            return default(T);
-        }
-
         /// <summary>An active scene object by name, or by path ("A/B/C"; a leading '/' means A is a root).</summary>
         public static GameObject Find(string name)
         {
@@ -197,8 +189,6 @@ namespace UnityEngine
             return null;
         }
 
-        public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
         public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
         /// <summary>Calls the method of that name (private too) on every enabled MonoBehaviour of this active object.</summary>
         public void SendMessage(string methodName, object value, SendMessageOptions options)

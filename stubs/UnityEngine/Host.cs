@@ -1,10 +1,10 @@
 // Not a Unity API: the host's side of the UnityEngine stand-in (see README), what the start (example/) and the tests use
 // to play the engine's part: register a builder per scene and prefabs for Resources.Load, load scenes, run frames, and
-// set what the device reports (keys, axes, acceleration, screen size, platform) and what Application.Quit does.
+// set what the device reports (keys, acceleration, screen size, platform) and what Application.Quit does.
 //
 // One frame (RunFrame) = 0.02 s of real time, in this order: a pending scene load; the clocks advance; Start for new
 // scripts; fixed steps (FixedUpdate on all, then Physics.Simulate); Update; coroutines (yield null / WaitForSeconds)
-// and Invoke/InvokeRepeating; Animation.AdvanceAll; LateUpdate; WaitForEndOfFrame coroutines; pending Destroy; a scene
+// and InvokeRepeating; Animation.AdvanceAll; LateUpdate; WaitForEndOfFrame coroutines; pending Destroy; a scene
 // load asked for during the frame.
 using System;
 
@@ -80,7 +80,6 @@ namespace UnityEngine
 
         /// <summary>Input.GetKeyDown(key) is true during the next frame only.</summary>
         public static void KeyDown(KeyCode key) { Input.s_NextFrameKeys.Add(key); }
-        public static void SetAxis(string name, float value) { Input.s_Axes[name] = value; }
         public static Vector3 acceleration { get { return Input.s_Acceleration; } set { Input.s_Acceleration = value; } }
 
         public static void SetScreen(int width, int height)

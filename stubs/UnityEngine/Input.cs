@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine's Input, Gyroscope and KeyCode (see README): the host sets what the device reports (keys
-// down in the next frame, axes, acceleration) through Host.KeyDown, Host.SetAxis and Host.acceleration.
+// down in the next frame, acceleration) through Host.KeyDown and Host.acceleration.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -43,9 +43,6 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-        Alpha0 = 48, Alpha1 = 49, Alpha2 = 50, Alpha3 = 51, Alpha4 = 52, Alpha5 = 53, Alpha6 = 54, Alpha7 = 55, Alpha8 = 56, Alpha9 = 57,
-        A = 97, D = 100, S = 115, W = 119,
-        UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276, Menu = 319, Mouse0 = 323,
+        Escape = 27,
     }
 }

@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine's MonoBehaviour (see README): the base of scripts. The engine calls their message methods
 // (Awake, OnEnable, Start, FixedUpdate, Update, LateUpdate, OnDisable, OnDestroy, ...) by name, private ones too;
-// coroutines and Invoke/InvokeRepeating run in the frame loop (see Coroutines.cs).
+// coroutines and InvokeRepeating run in the frame loop (see Coroutines.cs).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -31,16 +31,9 @@ namespace UnityEngine
 
         /// <summary>Stops the coroutines that StartCoroutine(methodName) started on this script.</summary>
         public void StopCoroutine(string methodName) { Coroutines.Stop(this, c => c.m_MethodName == methodName); }
-        public void StopCoroutine(IEnumerator routine) { Coroutines.Stop(this, c => c.m_Routine == routine); }
-        public void StopCoroutine(Coroutine routine) { Coroutines.Stop(this, c => c == routine); }
-        public void StopAllCoroutines() { Coroutines.Stop(this, c => true); }
 
-        /// <summary>Calls the method after time seconds of scaled time.</summary>
-        public void Invoke(string methodName, float time) { Coroutines.AddInvoke(this, methodName, time, -1f); }
         /// <summary>Calls the method after time seconds, then every repeatRate seconds (scaled time).</summary>
         public void InvokeRepeating(string methodName, float time, float repeatRate) { Coroutines.AddInvoke(this, methodName, time, repeatRate); }
-        public void CancelInvoke() { Coroutines.CancelInvoke(this, null); }
-        public void CancelInvoke(string methodName) { Coroutines.CancelInvoke(this, methodName); }
     }
 
     // Message methods looked up by name through the class chain (most derived first), private ones included.

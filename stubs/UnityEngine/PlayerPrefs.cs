@@ -31,19 +31,12 @@ namespace UnityEngine
             s_Ints = new Dictionary<string, int>();
             string path = FilePath;
             if (!File.Exists(path)) return;
-            try
+            using (var doc = JsonDocument.Parse(File.ReadAllText(path)))
             {
-                using (var doc = JsonDocument.Parse(File.ReadAllText(path)))
-                {
-                    if (doc.RootElement.TryGetProperty("strings", out var strings))
-                        foreach (var p in strings.EnumerateObject()) s_Strings[p.Name] = p.Value.GetString();
-                    if (doc.RootElement.TryGetProperty("ints", out var ints))
-                        foreach (var p in ints.EnumerateObject()) s_Ints[p.Name] = p.Value.GetInt32();
-                }
-            }
-            catch (Exception e) when (e is JsonException || e is InvalidOperationException || e is FormatException)
-            {
-                Debug.LogWarning("PlayerPrefs: " + path + " is not readable (" + e.Message + "); starting empty.");
+                if (doc.RootElement.TryGetProperty("strings", out var strings))
+                    foreach (var p in strings.EnumerateObject()) s_Strings[p.Name] = p.Value.GetString();
+                if (doc.RootElement.TryGetProperty("ints", out var ints))
+                    foreach (var p in ints.EnumerateObject()) s_Ints[p.Name] = p.Value.GetInt32();
             }
         }
 
@@ -58,32 +51,6 @@ namespace UnityEngine
             Load();
             s_Ints.Remove(key);
             s_Strings[key] = value ?? "";
-        }
-
-        public static int GetInt(string key) { return GetInt(key, 0); }
-        public static int GetInt(string key, int defaultValue)
-        {
-            Load();
-            return s_Ints.TryGetValue(key, out var v) ? v : defaultValue;
-        }
-        public static void SetInt(string key, int value)
-        {
-            Load();
-            s_Strings.Remove(key);
-            s_Ints[key] = value;
-        }
-
-        public static bool HasKey(string key)
-        {
-            Load();
-            return s_Strings.ContainsKey(key) || s_Ints.ContainsKey(key);
-        }
-
-        public static void DeleteKey(string key)
-        {
-            Load();
-            s_Strings.Remove(key);
-            s_Ints.Remove(key);
         }
 
         /// <summary>Writes every value to the file.</summary>

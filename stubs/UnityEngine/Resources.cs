@@ -22,8 +22,6 @@ namespace UnityEngine
             return s_Texts[path] = new TextAsset(Path.GetFileNameWithoutExtension(file), File.ReadAllText(file));
         }
 
-        public static T Load<T>(string path) where T : Object { return Load(path) as T; }
-
         static string FindFile(string path)
         {
             string full = Path.Combine(AppContext.BaseDirectory, "Resources", path.Replace('\\', '/'));

@@ -27,7 +27,6 @@ namespace UnityEngine
 
         /// <summary>The keys, sorted by time (a stable sort: keys at equal times keep their order).</summary>
         public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
-        public AnimationCurve() : this(new Keyframe[0]) { }
 
         public Keyframe[] keys
         {
@@ -41,18 +40,6 @@ namespace UnityEngine
                         (list[j - 1], list[j]) = (list[j], list[j - 1]);
                 m_Keys = list.ToArray();
             }
-        }
-        public int length => m_Keys.Length;
-        public Keyframe this[int index] => m_Keys[index];
-
-        public int AddKey(float time, float value)
-        {
-            var list = new System.Collections.Generic.List<Keyframe>(m_Keys);
-            int i = 0;
-            while (i < list.Count && list[i].time <= time) i++;
-            list.Insert(i, new Keyframe(time, value));
-            m_Keys = list.ToArray();
-            return i;
         }
 
         /// <summary>The curve's value at time; 0 for a curve with no keys.</summary>

@@ -12,18 +12,8 @@ namespace UnityEngine
             m_Normal = inNormal.normalized;
             m_Distance = -Vector3.Dot(m_Normal, inPoint);
         }
-        public Plane(Vector3 inNormal, float d)
-        {
-            m_Normal = inNormal.normalized;
-            m_Distance = d;
-        }
-
-        public Vector3 normal { get => m_Normal; set => m_Normal = value; }
-        public float distance { get => m_Distance; set => m_Distance = value; }
 
         /// <summary>Signed distance: positive on the side the normal points to.</summary>
         public float GetDistanceToPoint(Vector3 point) => Vector3.Dot(m_Normal, point) + m_Distance;
-        public bool GetSide(Vector3 point) => GetDistanceToPoint(point) > 0f;
-        public Vector3 ClosestPointOnPlane(Vector3 point) => point - m_Normal * GetDistanceToPoint(point);
     }
 }

@@ -24,8 +24,6 @@ namespace UnityEngine
                 return m < Mathf.Epsilon ? identity : new Quaternion(x / m, y / m, z / m, w / m);
             }
         }
-        public void Normalize() { this = normalized; }
-        public static Quaternion Normalize(Quaternion q) => q.normalized;
 
         public static Quaternion Inverse(Quaternion q) => new Quaternion(-q.x, -q.y, -q.z, q.w);
 
@@ -47,9 +45,6 @@ namespace UnityEngine
                 v.z + q.w * tz + q.x * ty - q.y * tx);
         }
 
-        public static bool operator ==(Quaternion a, Quaternion b) => Dot(a, b) > 1f - kEpsilon;
-        public static bool operator !=(Quaternion a, Quaternion b) => !(a == b);
-
         public static Quaternion AngleAxis(float angle, Vector3 axis)
         {
             Vector3 n = axis.normalized;
@@ -57,15 +52,6 @@ namespace UnityEngine
             double half = angle * Mathf.Deg2Rad * 0.5;
             float s = (float)System.Math.Sin(half);
             return new Quaternion(n.x * s, n.y * s, n.z * s, (float)System.Math.Cos(half));
-        }
-
-        public void ToAngleAxis(out float angle, out Vector3 axis)
-        {
-            Quaternion q = normalized;
-            if (q.w < 0f) q = new Quaternion(-q.x, -q.y, -q.z, -q.w);
-            angle = 2f * (float)System.Math.Acos(Mathf.Clamp(q.w, -1f, 1f)) * Mathf.Rad2Deg;
-            axis = new Vector3(q.x, q.y, q.z);
-            if (axis.sqrMagnitude < 1e-12f) axis = Vector3.right; else axis.Normalize();
         }
 
         public static Quaternion Euler(float x, float y, float z) =>
@@ -194,12 +180,6 @@ namespace UnityEngine
         {
             float d = Mathf.Min(Mathf.Abs(Dot(a, b)), 1f);
             return d > 1f - kEpsilon ? 0f : (float)System.Math.Acos(d) * 2f * Mathf.Rad2Deg;
-        }
-
-        public static Quaternion RotateTowards(Quaternion from, Quaternion to, float maxDegreesDelta)
-        {
-            float angle = Angle(from, to);
-            return angle == 0f ? to : SlerpUnclamped(from, to, Mathf.Min(1f, maxDegreesDelta / angle));
         }
 
         public override bool Equals(object other) => other is Quaternion q && x.Equals(q.x) && y.Equals(q.y) && z.Equals(q.z) && w.Equals(q.w);

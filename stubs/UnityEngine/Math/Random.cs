@@ -20,23 +20,5 @@ namespace UnityEngine
             if (min == max) return min;
             return max + 1 + s_Generator.Next(0, min - max);
         }
-
-        public static Vector2 insideUnitCircle
-        {
-            get
-            {
-                float angle = Range(0f, 2f * Mathf.PI), r = Mathf.Sqrt(value);
-                return new Vector2(Mathf.Cos(angle) * r, Mathf.Sin(angle) * r);
-            }
-        }
-        public static Vector3 onUnitSphere
-        {
-            get
-            {
-                float z = Range(-1f, 1f), angle = Range(0f, 2f * Mathf.PI), r = Mathf.Sqrt(1f - z * z);
-                return new Vector3(Mathf.Cos(angle) * r, Mathf.Sin(angle) * r, z);
-            }
-        }
-        public static Vector3 insideUnitSphere => onUnitSphere * Mathf.Pow(value, 1f / 3f);
     }
 }

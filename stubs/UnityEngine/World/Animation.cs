@@ -27,7 +27,6 @@ namespace UnityEngine
 
     public class AnimationClip : Object
     {
-        public AnimationClip() { }
         public AnimationClip(string name, float length) { this.name = name; this.length = length; } // host's side, not a Unity API
 
         /// <summary>Seconds. The setter is the host's side (Unity reads it from the imported clip).</summary>
@@ -76,16 +75,6 @@ namespace UnityEngine
                 foreach (var s in m_States)
                     if (s.name == name) return s;
                 return null;
-            }
-        }
-
-        public bool isPlaying
-        {
-            get
-            {
-                foreach (var s in m_States)
-                    if (s.enabled) return true;
-                return false;
             }
         }
 
@@ -150,13 +139,6 @@ namespace UnityEngine
         {
             var s = this[name];
             if (s != null) StopState(s);
-        }
-
-        public void Stop()
-        {
-            foreach (var s in m_States.ToArray())
-                if (s.waiting) Remove(s);
-                else StopState(s);
         }
 
         void StopOthers(AnimationState s, PlayMode mode, float fadeLength, bool dropQueued)

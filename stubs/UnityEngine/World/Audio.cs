@@ -5,7 +5,6 @@ namespace UnityEngine
 {
     public class AudioClip : Object
     {
-        AudioClip() { }
         public AudioClip(string name, float length) { this.name = name; this.length = length; } // host's side, not a Unity API
 
         /// <summary>Seconds.</summary>
@@ -16,8 +15,6 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public bool loop;
-        public bool mute;
-        public float volume = 1f;
         bool m_Playing;
         float m_ClipEnd, m_OneShotEnd;   // unscaled times at which the clip and the one-shot sounds end
 

@@ -2,14 +2,13 @@
 // WorldToScreenPoint projects through the camera's transform, field of view, viewport rect and the Screen size.
 namespace UnityEngine
 {
-    public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
+    public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3 }
 
     public class Camera : Behaviour
     {
         /// <summary>Vertical field of view in degrees.</summary>
         public float fieldOfView = 60f;
         public float orthographicSize = 5f;
-        public float nearClipPlane = 0.3f;
         public float farClipPlane = 1000f;
         /// <summary>Viewport rect in screen fractions (0..1).</summary>
         public Rect rect = new Rect(0f, 0f, 1f, 1f);

@@ -21,7 +21,7 @@ namespace UnityEngine
     /// <summary>Contact data. Nothing in the stand-in reports collisions; the fields are settable (host's side).</summary>
     public struct ContactPoint
     {
-        public Vector3 point, normal;
+        public Vector3 normal;
     }
 
     /// <summary>Collision data, as Unity hands it to OnCollision* messages; contacts settable (host's side).</summary>

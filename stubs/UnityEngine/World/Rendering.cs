@@ -8,7 +8,6 @@ namespace UnityEngine
 {
     public class Renderer : Component
     {
-        public bool enabled = true;
         Material m_Material;
         // Whether m_Material is this renderer's own instance; a copy made by Instantiate does not own it.
         [System.NonSerialized] bool m_Owned;
@@ -171,13 +170,12 @@ namespace UnityEngine
         int Index(int x, int y) => ((y % m_Height + m_Height) % m_Height) * m_Width + (x % m_Width + m_Width) % m_Width;
 
         public void SetPixel(int x, int y, Color color) => m_Pixels[Index(x, y)] = color;
-        public Color GetPixel(int x, int y) => m_Pixels[Index(x, y)];
 
-        /// <summary>Nothing to upload: the pixels set are the pixels read back.</summary>
+        /// <summary>Nothing to upload.</summary>
         public void Apply() { }
     }
 
-    public enum FogMode { Linear = 1, Exponential = 2, ExponentialSquared = 3 }
+    public enum FogMode { Linear = 1, ExponentialSquared = 3 }
 
     public static class RenderSettings
     {
