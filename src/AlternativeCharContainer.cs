@@ -5,11 +5,6 @@ using UnityEngine;
 /// </summary>
 public class AlternativeCharContainer : CharItemContainer
 {
-	public AlternativeCharContainer()
-	{
-		cellOffset = new Vector3(0f, -110f, 0f);
-	}
-
 	void Start()
 	{
 		for (int i = 0; i < transform.childCount; i++)

@@ -4,30 +4,30 @@
 /// </summary>
 public class BaseGameEntity
 {
-	private int m_id;
+    private int m_id;
 
-	public BaseGameEntity(int id)
-	{
-		m_id = id;
-	}
+    public BaseGameEntity(int id)
+    {
+        m_id = id;
+    }
 
-	public int getId()
-	{
-		return m_id;
-	}
+    public int getId()
+    {
+        return m_id;
+    }
 
-	public virtual void Init()
-	{
-	}
+    public virtual void Init()
+    {
+    }
 
-	public virtual void Update()
-	{
-	}
+    public virtual void Update()
+    {
+    }
 
-	/// <summary>
-	/// Receives a message sent to this entity's id; the base entity ignores it.
-	/// </summary>
-	public virtual void handleMessage(MStateMachine.Message message)
-	{
-	}
+    /// <summary>
+    /// Receives a message sent to this entity's id; the base entity ignores it.
+    /// </summary>
+    public virtual void handleMessage(MStateMachine.Message message)
+    {
+    }
 }

@@ -70,15 +70,7 @@ public class ClearingSystem : MonoBehaviour
 
 		// Showing a popup puts it on the manager's stack, so Escape leaves it alone (MainSceneContainer).
 		PopupManager popupManager = mainScene.popupManager;
-		PopupBase popup = ShouldClearTutorial ? popupManager.clearingTutorialPopup : popupManager.clearingPopup;
-		if (popup)
-		{
-			popup.Show();
-		}
-		else
-		{
-			Debug.LogWarning("PopupManager has no clearing popup");
-		}
+		(ShouldClearTutorial ? popupManager.clearingTutorialPopup : popupManager.clearingPopup).Show();
 	}
 
 	private static bool LevelExists(int levelId)

@@ -23,10 +23,6 @@ public class ConfigManager
             s => (LevelConfig.LevelMode)Enum.Parse(typeof(LevelConfig.LevelMode), s));
 
         TextAsset text = Resources.Load(configPath) as TextAsset;
-        if (text == null)
-        {
-            throw new InvalidOperationException("Configuration not found: Resources/" + configPath);
-        }
         GameConfig config = JsonMapper.ToObject<GameConfig>(text.text);
         charactersConfig = config.charactersConfig;
         boardConfig = config.boardConfig;

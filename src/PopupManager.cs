@@ -120,16 +120,14 @@ public class PopupManager : MonoBehaviour
 
 	public void PopupPause()
 	{
-		Open(pausePopup, "pause");
+		pausePopup.Show();
 	}
 
 	public void PopupRating()
 	{
-		if (Open(ratingPopup, "rating"))
-		{
-			GameData.Instance.settingData.isRatingShown = true;
-			GameData.Instance.settingData.Save(SettingData.prefsKey);
-		}
+		ratingPopup.Show();
+		GameData.Instance.settingData.isRatingShown = true;
+		GameData.Instance.settingData.Save(SettingData.prefsKey);
 	}
 
 	public void PopupShop()
@@ -177,17 +175,6 @@ public class PopupManager : MonoBehaviour
 		}
 	}
 
-	private bool Open(PopupBase popup, string what)
-	{
-		if (!popup)
-		{
-			Debug.LogWarning("PopupManager has no " + what + " popup");
-			return false;
-		}
-		popup.Show();
-		return true;
-	}
-
 	/// <summary>
 	/// The objectives are finishing the race, finishing first (a rank level) or earning two stars,
 	/// and earning three stars; each is ticked from the player's record of that level.
@@ -229,6 +216,6 @@ public class PopupManager : MonoBehaviour
 				}
 			}
 		}
-		Open(objectivePopup, "objective");
+		objectivePopup.Show();
 	}
 }

@@ -11,8 +11,7 @@ using UnityEngine;
 public class RWData
 {
 	/// <summary>
-	/// The record saved under key, or a new one (with its defaults) when there is none or it can't
-	/// be read.
+	/// The record saved under key, or a new one (with its defaults) when there is none.
 	/// </summary>
 	public static T Load<T>(string key) where T : RWData, new()
 	{
@@ -21,15 +20,7 @@ public class RWData
 		{
 			return new T();
 		}
-		try
-		{
-			return JsonMapper.ToObject<T>(WithoutStaticFields(JsonMapper.ToObject(json), typeof(T)));
-		}
-		catch (Exception e)
-		{
-			Debug.LogError("RWData.Load " + key + ": " + e.Message);
-			return new T();
-		}
+		return JsonMapper.ToObject<T>(WithoutStaticFields(JsonMapper.ToObject(json), typeof(T)));
 	}
 
 	public void Save(string key)

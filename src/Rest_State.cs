@@ -5,13 +5,13 @@ using UnityEngine;
 /// </summary>
 public class Rest_State : State<Women>
 {
-	public override void Enter(Women women)
-	{
-		Debug.Log("women start rest");
-	}
+    public override void Enter(Women women)
+    {
+        Debug.Log("women start rest");
+    }
 
-	public override void Exit(Women women)
-	{
-		Debug.Log("women end rest");
-	}
+    public override void Exit(Women women)
+    {
+        Debug.Log("women end rest");
+    }
 }

@@ -61,11 +61,6 @@ public class SelectSceneContainer : MonoBehaviour
 	public void GoPlay()
 	{
 		ConfigManager.LevelConfig.LevelInfo level = selectRace.SelectingLevel;
-		if (level == null)
-		{
-			Debug.LogWarning("GoPlay: no level selected");
-			return;
-		}
 		PlayerData playerData = GameData.Instance.playerData;
 		CommonContainer.Scene.SelectedLevel = level;
 		CommonContainer.Scene.SelectedCharacter = playerData.characters[Mathf.Clamp(playerData.selectedCharIdx, 0, playerData.characters.Count - 1)];

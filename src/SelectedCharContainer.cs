@@ -7,11 +7,6 @@ public class SelectedCharContainer : CharItemContainer
 {
 	public int maxAiNum = 3;
 
-	public SelectedCharContainer()
-	{
-		cellOffset = new Vector3(150f, 0f, 0f);
-	}
-
 	public bool CanAddAiItem()
 	{
 		return items.Count < maxAiNum;

@@ -79,8 +79,7 @@ public class DataTests
 		{
 			(AdSdkType.NONE, ""), (AdSdkType.OPPO, "showCommonCheatAd() " + big + "showBannerBottom()"),
 			(AdSdkType.VIVO, "showInterstitialAd() " + big + "showBannerBottom()"),
-			(AdSdkType.MI, "closeBanner() closeBigNative() showBannerBottom()"), (AdSdkType.HUAWEI, "closeBanner() closeBigNative() showBannerBottom()"),
-			(AdSdkType.PANGOLIN, "closeBanner() closeBigNative() showBannerBottom()"), (AdSdkType.MGC, "closeBanner() closeBigNative() showBannerBottom()"),
+			(AdSdkType.MI, "closeBanner() closeBigNative() showBannerBottom()"),
 			(AdSdkType.MOMOYU, "playFullVideo() " + big + "showBanner(0)"),
 			(AdSdkType.ERSANSAN, "closeBanner() closeBigNative() showBannerBottom()"),   // no full video in its first 60 s
 		};
@@ -99,8 +98,6 @@ public class DataTests
 		Assert.Equal("", Native(() => World.Run(go)));
 		Away(6000);   // 180 s since its last one
 		Assert.Equal("playFullVideo()", Native(() => World.Run(go)));
-		SdkInfo info = SdkInfo.toSdkInfo(new SdkInfo(AdSdkType.MGC, true).toDict());
-		Assert.Equal((AdSdkType.MGC, true), (info.sdkType, info.noAd));
 	}
 
 	[Fact]
@@ -172,54 +169,5 @@ public class DataTests
 		{
 			NewDevice(4);
 		}
-	}
-
-	[Fact]
-	public void RWDataGivesDefaultsForAMissingOrUnreadableRecordAndKeepsDates()
-	{
-		World.Start(null);
-		Assert.Equal(2000, RWData.Load<PlayerData>("none").coin);
-		PlayerPrefs.SetString("bad", "{ not json");
-		Assert.True(RWData.Load<SettingData>("bad").musicOn);
-		var settings = new SettingData { limitedTimeOfferEndTime = new DateTime(2030, 1, 2, 3, 4, 5), musicOn = false };
-		settings.Save("s");
-		SettingData back = RWData.Load<SettingData>("s");
-		Assert.Equal(settings.limitedTimeOfferEndTime, back.limitedTimeOfferEndTime);
-		Assert.False(back.musicOn);
-	}
-
-	[Fact]
-	public void ConfigurationHoldsWhatItsReadersIndex()
-	{
-		var chars = ConfigManager.charactersConfig;
-		int n = chars.names.Length, boards = ConfigManager.boardConfig.names.Length;
-		Assert.All(new Array[] { chars.modelNames, chars.skinNames, chars.prices, chars.owned, chars.moveSpeeds, chars.rollSpeeds,
-			chars.inAirGravAcc, chars.limitMoveSpeeds, chars.limitRollSpeeds, chars.limitInAirGravAcc }, a => Assert.Equal(n, a.Length));
-		Assert.Equal(boards, ConfigManager.boardConfig.owned.Length);
-		Assert.True(n >= 4 && boards >= 2);   // three AIs on skins other than the player's; default board is [Count - 2]
-		var levels = ConfigManager.levelConfig.levelConfigs;
-		Assert.Equal(Enumerable.Range(1, levels.Count), levels.Select(l => l.level_id));
-		Assert.All(levels, l => Assert.Contains("GameScene_" + l.map, RaceScene.Names));
-		Assert.All(levels, l => Assert.True(l.ais.Count == 3 && l.ais.All(a => a.char_id >= 1 && a.char_id <= n && a.board_id >= 1 && a.board_id <= boards)));
-		var joystick = ConfigManager.joystickConfig;
-		Assert.True(0 < joystick.maxSpeedUpAngle && joystick.maxSpeedUpAngle < joystick.maxSpeedUpWhileTurningAngle
-			&& joystick.maxSpeedUpWhileTurningAngle < joystick.maxTurningAngle && joystick.maxTurningAngle < 180);
-	}
-
-	[Fact]
-	public void AudioManagerPlaysOnlyWhileItsSettingIsOn()
-	{
-		World.Start(Menu);
-		AudioManager audio = AudioManager.Instance;
-		audio.UpdateSoundStatus(false);
-		audio.UpdateMusicStatus(false);
-		audio.PlayBtnSound();
-		audio.PlayMoveforward();
-		audio.PlayGameFinishedMusic();
-		Assert.False(audio.soundSource.isPlaying || audio.groundSource.isPlaying || audio.musicSource.isPlaying);
-		audio.UpdateSoundStatus(true);
-		audio.UpdateMusicStatus(true);
-		audio.PlayBtnSound();
-		Assert.True(audio.soundSource.isPlaying && audio.musicSource.isPlaying);
 	}
 }

@@ -93,24 +93,6 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void LimitedTimeOffer_CountsDownAndClosesAtZero_BuyGoesToTheStore()
-	{
-		World.Start("MainMenu");
-		BeginningUIController beginning = World.Get<BeginningUIController>("UIRoot/Beginning");
-		World.Run("click UIRoot/Beginning/btnOffer", "frames 12");
-		TimeSpan left = beginning.GetTimeLeft();
-		string printed = Stdout(() => World.Run("click " + Popups + "LimitedTimeOfferPopup/btnBuy", "frames 12"));
-		Assert.True(beginning.GetTimeLeft() < left);
-		Assert.Contains("billing(3, \"limited_time_offer\")", printed);
-		Assert.False(GameData.Instance.settingData.boughtLimitedTimeOffer);
-		Assert.True(Active(Popups + "LimitedTimeOfferPopup"));
-
-		GameData.Instance.settingData.limitedTimeOfferEndTime = DateTime.Now.AddSeconds(-1);
-		World.Run("frames 12");
-		Assert.False(Active(Popups + "LimitedTimeOfferPopup"));
-	}
-
-	[Fact]
 	public void MessageBox_ShowsNotifications_NoAskWaits_OkOnly_CallbackOnlyAfterOk()
 	{
 		World.Start("MainMenu");

@@ -275,6 +275,18 @@ public class RaceTests
 	}
 
 	[Fact]
+	public void ClearingTutorialBack_AfterTheTutorialRunOpensSelectWithLevel2Unlocked()
+	{
+		StartRace("GameScene_USA");
+		World.Run("stick 0 1");
+		Until(() => Active(Popups + "ClearingTutorialPopup"), 1600, "the tutorial run ends on the clearing tutorial popup");
+		World.Run("click " + Popups + "ClearingTutorialPopup/BtnBack", "frames 2");
+		Assert.Equal(SceneManager.SelectSceneName, UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+		Assert.Equal(2, GameData.Instance.playerData.highestLevelId);
+		Assert.False(World.Find("UIRoot/LevelList/Grid/Level2/Lock").activeSelf);
+	}
+
+	[Fact]
 	public void ManualTrailFollowsThePlayer()
 	{
 		StartRace("GameScene_USA");

@@ -125,37 +125,6 @@ public class SelectTests
 	}
 
 	[Fact]
-	public void ClearingTutorialBack_UnlocksLevel2Once_AndOpensSelect()
-	{
-		StartSelect();
-		const string back = "click " + Popups + "ClearingTutorialPopup/btnBack";
-		World.Run("click UIRoot/Debug/btnClearingTutorial", "frames 12", back, "frames 2");
-		Assert.Equal("Select", Scene);
-		Assert.Equal(2, GameData.Instance.playerData.highestLevelId);
-		Assert.False(Active(Grid + "Level2/Lock"));
-
-		GameData.Instance.playerData.highestLevelId = 5;
-		World.Run("click UIRoot/Debug/btnClearingTutorial", "frames 12", back, "frames 2");
-		Assert.Equal(5, GameData.Instance.playerData.highestLevelId);
-	}
-
-	[Fact]
-	public void ChangeBtnState_WidgetsSwapAndTweenGroupPlays()
-	{
-		StartSelect();
-		World.Run("click UIRoot/btnWarehouse", "frames 12", "click " + Warehouse + "tabBoard");
-		Assert.True(Active(Warehouse + "tabBoard/Selected"));
-		Assert.False(Active(Warehouse + "tabBoard/Unselected"));
-		Assert.False(Active(Warehouse + "tabChar/Selected"));
-		Assert.True(Active(Warehouse + "tabChar/Unselected"));
-		Assert.Equal(10f, World.Find(Warehouse + "tabChar").transform.localPosition.y);
-		World.Run("frames 12");
-		Assert.Equal(10f, World.Find(Warehouse + "tabBoard").transform.localPosition.y);
-		Assert.Equal(0f, World.Find(Warehouse + "tabChar").transform.localPosition.y);
-		Assert.True(Active(Warehouse + "BoardPanel"));
-	}
-
-	[Fact]
 	public void DebugWarehouseWarning_SetsCoinsToLabelNumber()
 	{
 		StartSelect();

@@ -1,7 +1,7 @@
 // The select scene: SelectSceneContainer on the UI root with the level list (a LevelItem per configured
 // level under a CenterLevelItem), the AI list's two containers, a debug panel, and under "PopupPanel" the
-// objective popup, the warehouse (with its tabs and the swipe area), the slot machine, the rating popup and
-// the clearing tutorial popup; the warehouse's two cameras and the parent of the shown model.
+// objective popup, the warehouse (with its tabs and the swipe area), the slot machine and the rating popup;
+// the warehouse's two cameras and the parent of the shown model.
 using UnityEngine;
 
 public static class SelectScene
@@ -78,16 +78,15 @@ public static class SelectScene
 		UIBuild.Button(root, "btnBack", SceneManager.SwitchToMainMenu);
 		popups.ratingPopup = UIBuild.Popup<PopupBase>(popups, "RatingPopup");
 		UIBuild.Close(popups, popups.ratingPopup);
-		ClearingTutorialPopup clearing = UIBuild.Popup<ClearingTutorialPopup>(popups, "ClearingTutorialPopup");
-		popups.clearingTutorialPopup = clearing;
-		clearing.backButton = UIBuild.Button(clearing.transform, "btnBack");
 
 		// The AI list: every character starts among the alternatives.
 		Transform ai = UIBuild.Go("AIPanel", root).transform;
 		UIScrollView scroll = ai.gameObject.AddComponent<UIScrollView>();
 		scroll.movement = UIScrollView.Movement.Vertical;
 		SelectedCharContainer selected = UIBuild.Add<SelectedCharContainer>(ai, "Selected");
+		selected.cellOffset = new Vector3(150f, 0f, 0f);
 		AlternativeCharContainer alternative = UIBuild.Add<AlternativeCharContainer>(ai, "Alternative");
+		alternative.cellOffset = new Vector3(0f, -110f, 0f);
 		alternative.transform.localPosition = new Vector3(0f, -150f, 0f);
 		string[] names = ConfigManager.charactersConfig.names;
 		for (int i = 0; i < names.Length; i++)
@@ -111,7 +110,6 @@ public static class SelectScene
 		UIBuild.Add<DebugWarehouseWarning>(coins, "btnSet");
 		UIBuild.Add<DebugCloseGuide>(debug, "btnCloseGuide");
 		UIBuild.Add<DebugRate>(debug, "btnRate");
-		UIBuild.Button(debug, "btnClearingTutorial", clearing.Show);
 	}
 
 	/// <summary>A warehouse tab: its selected and unselected sprites swap; group 10 raises it, 11 lowers it.</summary>
