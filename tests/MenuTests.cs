@@ -112,6 +112,17 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void LimitedTimeOffer_ClosesWhenItEnds()
+	{
+		World.Start("MainMenu");
+		World.Run("click UIRoot/Beginning/btnOffer", "frames 12");
+		Assert.True(Active(Popups + "LimitedTimeOfferPopup"));
+		GameData.Instance.settingData.limitedTimeOfferEndTime = DateTime.Now.AddSeconds(-1);
+		World.Run("frames 12");
+		Assert.False(Active(Popups + "LimitedTimeOfferPopup"));
+	}
+
+	[Fact]
 	public void MessageBox_ShowsNotifications_NoAskWaits_OkOnly_CallbackOnlyAfterOk()
 	{
 		World.Start("MainMenu");
