@@ -45,8 +45,7 @@ namespace UnityEngine
             internal MonoBehaviour owner;
             internal string method;
             internal double due;
-            internal float rate;   // < 0: once
-            internal bool cancelled;
+            internal float rate;
         }
 
         internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine, string methodName)
@@ -136,9 +135,8 @@ namespace UnityEngine
         {
             foreach (var i in s_Invokes.ToArray())
             {
-                if (i.cancelled || i.owner.m_Destroyed || Time.s_Time < i.due - 1e-6) continue;
-                if (i.rate < 0f) i.cancelled = true;
-                else i.due += Math.Max(i.rate, 1e-4f);
+                if (i.owner.m_Destroyed || Time.s_Time < i.due - 1e-6) continue;
+                i.due += Math.Max(i.rate, 1e-4f);
                 var m = Messages.Find(i.owner.GetType(), i.method, null);
                 if (m == null || m.GetParameters().Length != 0)
                 {
@@ -147,7 +145,7 @@ namespace UnityEngine
                 }
                 Lifecycle.Call(i.owner, m, null);
             }
-            s_Invokes.RemoveAll(i => i.cancelled || i.owner.m_Destroyed);
+            s_Invokes.RemoveAll(i => i.owner.m_Destroyed);
         }
 
         internal static void Clear()

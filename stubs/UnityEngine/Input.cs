@@ -8,13 +8,13 @@ namespace UnityEngine
     {
         internal static readonly HashSet<KeyCode> s_NextFrameKeys = new HashSet<KeyCode>();
         static readonly HashSet<KeyCode> s_KeysDown = new HashSet<KeyCode>();
-        internal static readonly Dictionary<string, float> s_Axes = new Dictionary<string, float>();
         internal static Vector3 s_Acceleration;
         static readonly Gyroscope s_Gyro = new Gyroscope();
 
         /// <summary>True during the frame after Host.KeyDown(key).</summary>
         public static bool GetKeyDown(KeyCode key) { return s_KeysDown.Contains(key); }
-        public static float GetAxis(string axisName) { return s_Axes.TryGetValue(axisName, out float v) ? v : 0f; }
+        /// <summary>The host sets no axes: always 0.</summary>
+        public static float GetAxis(string axisName) { return 0f; }
         public static Vector3 acceleration { get { return s_Acceleration; } }
         public static Gyroscope gyro { get { return s_Gyro; } }
 
@@ -29,7 +29,6 @@ namespace UnityEngine
         {
             s_NextFrameKeys.Clear();
             s_KeysDown.Clear();
-            s_Axes.Clear();
             s_Acceleration = Vector3.zero;
             s_Gyro.enabled = false;
         }

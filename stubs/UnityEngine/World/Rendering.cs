@@ -1,7 +1,7 @@
 // Stand-in for UnityEngine's renderers and render assets (see README): Renderer, MeshRenderer, SkinnedMeshRenderer,
 // TrailRenderer, LineRenderer, Mesh, BoneWeight, Material, Shader, Texture, Texture2D, RenderSettings, FogMode, the legacy
 // ParticleEmitter (with Particle), ParticleSystem, GUIStyle and GUIStyleState. Nothing is drawn: every value set on them
-// is kept and can be read back.
+// (but Texture2D's pixels) is kept and can be read back.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -162,14 +162,10 @@ namespace UnityEngine
 
     public class Texture2D : Texture
     {
-        Color[] m_Pixels;
+        public Texture2D(int width, int height) { m_Width = width; m_Height = height; }
 
-        public Texture2D(int width, int height) { m_Width = width; m_Height = height; m_Pixels = new Color[System.Math.Max(0, width * height)]; }
-
-        // Coordinates outside the texture repeat, as with Unity's default wrap mode.
-        int Index(int x, int y) => ((y % m_Height + m_Height) % m_Height) * m_Width + (x % m_Width + m_Width) % m_Width;
-
-        public void SetPixel(int x, int y, Color color) => m_Pixels[Index(x, y)] = color;
+        /// <summary>Nothing reads pixels back, so none are kept.</summary>
+        public void SetPixel(int x, int y, Color color) { }
 
         /// <summary>Nothing to upload.</summary>
         public void Apply() { }
