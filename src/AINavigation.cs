@@ -89,7 +89,7 @@ public class AINavigation : MonoBehaviour
         //取得第0个节点的点
         currTargetPointIdx = 0;
         currTargetPoint = trackPoints[currTargetPointIdx];
-        Vector3 normal = (currTargetPoint - prevTargetPoint).normalized;
+        Vector3 normal = (prevTargetPoint - currTargetPoint).normalized;
         currTargetPlane = new Plane(normal, currTargetPoint);
     }
 

@@ -148,7 +148,8 @@ public class CharEffectsCtrl : MonoBehaviour {
 	
 	void FixedUpdate() {
 		if(canShowEffect) {
-			if(isGaming) {
+			// A failed skidmark init leaves skidmarks null, and then no marks are drawn.
+			if(isGaming && skidmarks) {
 				CalcSkidmarks();
 			}
 			if(canShowSmoke) {
@@ -381,9 +382,8 @@ public class CharEffectsCtrl : MonoBehaviour {
 			if (charContainer.CurrMainState != CharacterContainer.MainState.OnGround) {
 				return;
 			}
-			// vel is not refreshed from the rigidbody, so it carries the previous step's world
-			// direction into local space.
-			vel = charCtrl.transform.InverseTransformDirection (vel);
+			// The rigidbody's velocity, in local space.
+			vel = charCtrl.transform.InverseTransformDirection (charCtrl.GetComponent<Rigidbody> ().velocity);
 			// The forward part is dropped so smoke only rises or spreads sideways.
 			vel.z = 0f;
 			// Spawns behind the contact point by the mid-to-tail offset, 0.1 up, with up to 0.1

@@ -209,6 +209,10 @@ public class CharacterContainer : MonoBehaviour {
 		GameEventManager.GameOpenningOver -= GameOpenningOver;
 	}
 
+	void OnDestroy() {
+		GameEventManager.GameStart -= charMachine.GameStart;
+	}
+
 	void GameOpenningStart() {
 		// A random delay of 0 to 1.5 seconds is used so that racers do not all start the pre-race
 		// pose on the same frame.

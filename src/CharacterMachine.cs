@@ -22,12 +22,12 @@ public class CharacterMachine : BaseGameEntity {
 		this.charName = charName;
 		charContainer = MainSceneContainer.Instance.GetCharContainer(charName);
 
-		// The machine stays subscribed to GameStart from the moment it is built, and it switches
-		// into the ski state on every game start.
+		// The machine is subscribed to GameStart from the moment it is built until its container is
+		// destroyed, and it switches into the ski state on every game start.
 		GameEventManager.GameStart += GameStart;
 	}
 
-	void GameStart() {
+	public void GameStart() {
 		stateMachine.ChangeState(skiState);
 	}
 

@@ -107,6 +107,10 @@ public class EnergySpriteManager : MonoBehaviour
 				energyGlowInSprite.fillAmount = energySprite.fillAmount;
 			});
 		} else {
+			// A small change ends a running tween, or the tween would overwrite it.
+			if (energyBarTweener != null) {
+				energyBarTweener.Kill ();
+			}
 			energySprite.fillAmount = energy / maxEnergy;
 			energyGlowOutSprite.fillAmount = energy / maxEnergy;
 			energyGlowInSprite.fillAmount = energy / maxEnergy;

@@ -210,7 +210,7 @@ public class InputController : MonoBehaviour
         GameEventManager.GameStart -= this.OnEnableInputting;
 
         GameEventManager.LevelFinished -= this.OnDisableInputting;
-        if (!charContainer.isAi)
+        if (!charContainer.isAi && energyUse)
         {
             energyUse.energyUseCallback = null;
         }
@@ -382,6 +382,7 @@ public class InputController : MonoBehaviour
         if (joystickAngle >= (-maxSpeedUpWhileTurningAngle) && joystickAngle <= (maxSpeedUpWhileTurningAngle))
         {
             speedUpPressing = true;
+            slowDownPressing = false;
         }
         else if ((joystickAngle <= (-maxTurningAngle) && (joystickAngle >= (-180))) || (joystickAngle >= (maxTurningAngle) && (joystickAngle <= (180))))
         {
@@ -430,10 +431,11 @@ public class InputController : MonoBehaviour
         }
         else
         {
+            // A brake left over from the stick ends once the stick leaves the brake band, and the
+            // tilt steers again.
             if (currOnGroundInputting == InputController.OnGroundInputting.SlowDown)
             {
-                Debug.LogWarning("slowdown???");
-                return;
+                currOnGroundInputting = OnGroundInputting.None;
             }
             // Same mapping, but up to maxTurningAngle, so without speed-up the tilt can reach the
             // sharper turn band.
@@ -593,11 +595,11 @@ public class InputController : MonoBehaviour
             joystickAngle = angle;
 
             int leftOrRight = 0;
-            if (currOnGroundInputting == OnGroundInputting.Left)
+            if (currInAirInputting == InAirInputting.Left)
             {
                 leftOrRight = -1;
             }
-            if (currOnGroundInputting == OnGroundInputting.Right)
+            if (currInAirInputting == InAirInputting.Right)
             {
                 leftOrRight = 1;
             }

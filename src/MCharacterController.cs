@@ -41,6 +41,7 @@ public class MCharacterController : MonoBehaviour
     public float speedUpRatio = 1.5f;
 
     public float moveSnappyness = 1.0f;
+    private Tweener snappynessTweener;
     public float snappynessTransDuration = 0.5f;
     public float slowDownSnappynessTransDuration = 0.8f;
     public float wrongWaySpeed = 3.0f;
@@ -142,15 +143,16 @@ public class MCharacterController : MonoBehaviour
 
     private void Awake()
     {
-        // This subscribes in Awake but unsubscribes in OnDisable, so disabling and re-enabling
-        // does not subscribe again.
-        GameEventManager.GameStart += GameStart;
-
         innerObj = this.transform.Find("RollContainer").gameObject;
         if (!innerObj)
         {
             Debug.LogError("innerObj init faild!");
         }
+    }
+
+    private void OnEnable()
+    {
+        GameEventManager.GameStart += GameStart;
     }
 
     private void OnDisable()
@@ -202,6 +204,7 @@ public class MCharacterController : MonoBehaviour
         shouldSpeedUp = false;
         currTargetYAngularSpeed = 0;
         currYAngularSpeed = 0;
+        snappynessTweener.Kill();
         moveSnappyness = 1.0f;
 
         heightFromGround = 0;
@@ -355,9 +358,9 @@ public class MCharacterController : MonoBehaviour
         else if (charContainer.CurrMainState == CharacterContainer.MainState.InAir)
         {
             shouldSpeedUp = false;
-            // inAirForce is (inAirGravAcc + 9.81) up per step, applied as a velocity change. With
-            // inAirGravAcc at -9.81 it is zero and only normal gravity acts.
-            GetComponent<Rigidbody>().AddForce(inAirForce, ForceMode.VelocityChange);
+            // inAirForce is (inAirGravAcc + 9.81) up, applied as an acceleration. With inAirGravAcc
+            // at -9.81 it is zero and only normal gravity acts.
+            GetComponent<Rigidbody>().AddForce(inAirForce, ForceMode.Acceleration);
         }
         else
         {
@@ -487,10 +490,10 @@ public class MCharacterController : MonoBehaviour
         {
             isCast = true;
             dist = Vector3.Distance(ptTail, alongCharDownTailHit.point);
-            // The char-down tail hit wins when its distance is within 0.2 of the best so far, even
-            // if it is slightly farther. This lets the tail ray settle the normal when the rays
-            // roughly agree.
-            if (Mathf.Abs(dist - minDist) < 0.2f)
+            // The char-down tail hit wins when it is the nearest, or within 0.2 of the best so far
+            // even if it is slightly farther. This lets the tail ray settle the normal when the
+            // rays roughly agree.
+            if (dist < minDist || Mathf.Abs(dist - minDist) < 0.2f)
             {
                 minDist = dist;
                 minNormal = alongCharDownTailHit.normal;
@@ -547,7 +550,8 @@ public class MCharacterController : MonoBehaviour
         {
             // The tween runs only when the rider enters the wrong-way state. Calling it every step
             // just keeps the target speed at wrongWaySpeed.
-            DOTween.To(() => moveSnappyness, x => moveSnappyness = x, slowDownSnappyness, snappynessTransDuration);
+            snappynessTweener.Kill();
+            snappynessTweener = DOTween.To(() => moveSnappyness, x => moveSnappyness = x, wrongWaySnappyness, snappynessTransDuration);
             currStatus = Status.WRONG_WAY;
         }
     }
@@ -559,8 +563,10 @@ public class MCharacterController : MonoBehaviour
         {
             shouldStandStill = false;
             // shouldStandStill becomes true only once this tween completes. Leaving slow-down
-            // sooner keeps it false, so FixedUpdate will not hard-stop the rider.
-            DOTween.To(() => moveSnappyness, x => moveSnappyness = x, slowDownSnappyness,
+            // sooner kills the tween and keeps it false, so FixedUpdate will not hard-stop the
+            // rider.
+            snappynessTweener.Kill();
+            snappynessTweener = DOTween.To(() => moveSnappyness, x => moveSnappyness = x, slowDownSnappyness,
                 slowDownSnappynessTransDuration).OnComplete(() => { shouldStandStill = true; });
             currStatus = Status.SLOW_DOWN;
         }
@@ -576,6 +582,7 @@ public class MCharacterController : MonoBehaviour
             return;
         }
 
+        snappynessTweener.Kill();
         moveSnappyness = slowDownSnappyness;
 
         // Above 0.5 height the rider is pushed down 5 m/s so the stop happens on the ground.
@@ -608,6 +615,7 @@ public class MCharacterController : MonoBehaviour
     {
         currStatus = Status.IDLE;
         currYAngularSpeed = 0;
+        snappynessTweener.Kill();
         moveSnappyness = 1.0f;
     }
 
@@ -646,6 +654,7 @@ public class MCharacterController : MonoBehaviour
         currTargetSpeed = maxForwardSpeed;
         if (currStatus != Status.MOVE_FORWARD)
         {
+            snappynessTweener.Kill();
             moveSnappyness = moveForwardSnappyness;
             currStatus = Status.MOVE_FORWARD;
         }
@@ -658,7 +667,8 @@ public class MCharacterController : MonoBehaviour
 
         if (currStatus != Status.SPEED_UP)
         {
-            DOTween.To(() => moveSnappyness, x => moveSnappyness = x, speedUpSnappyness, snappynessTransDuration);
+            snappynessTweener.Kill();
+            snappynessTweener = DOTween.To(() => moveSnappyness, x => moveSnappyness = x, speedUpSnappyness, snappynessTransDuration);
             currStatus = Status.SPEED_UP;
         }
         CorrectFacingDir();
@@ -681,6 +691,7 @@ public class MCharacterController : MonoBehaviour
         // The turn pivots on the tail point, so the head swings and the tail holds its place.
         transform.RotateAround(charTail.position, transform.up, -currYAngularSpeed * Time.deltaTime);
 
+        snappynessTweener.Kill();
         // Snappiness runs linearly from 1 at no lean to turnSnappyness at full lean. At half lean
         // with the default of 6 it is 3.5.
         moveSnappyness = 1f + (turnSnappyness - 1f) * leanRatio;
@@ -704,6 +715,7 @@ public class MCharacterController : MonoBehaviour
         tmpYAS = Mathf.Clamp(tmpYAS, turnAngularSpeedMin * leanRatio, turnAngularSpeedMax * leanRatio);
         currYAngularSpeed = tmpYAS;
         transform.RotateAround(this.charTail.transform.position, transform.up, currYAngularSpeed * Time.deltaTime);
+        snappynessTweener.Kill();
         moveSnappyness = 1f + (turnSnappyness - 1f) * leanRatio;
         currStatus = Status.TURN_RIGHT;
     }
@@ -786,6 +798,7 @@ public class MCharacterController : MonoBehaviour
 
     public void OnSuperSpeedUp()
     {
+        snappynessTweener.Kill();
         moveSnappyness = 2.0f;
         shouldSuperSpeedUp = true;
 

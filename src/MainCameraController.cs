@@ -358,6 +358,10 @@ public class MainCameraController : MonoBehaviour {
 
 	void LateUpdate()
 	{
+		if (!target)
+		{
+			return;
+		}
 		LayerMask mask = 1 << LayerMask.NameToLayer("Racetrack");
 		RaycastHit hit;
 		// Keeps the camera at least 0.5 above the racetrack directly below it, checked down to 100

@@ -128,14 +128,12 @@ public class Momoyu
 				var randomVal = UnityEngine.Random.Range(0, 100);
 				if (randomVal < 50) { ShowInter(); }
 				else { ShowNewInterstitial(); }
-				// Only this branch records the time. The other branch shows an interstitial on
-				// every call.
-				last_interstitial_time = Time.unscaledTime;
 			}
 			else
 			{
 				ShowInter();
 			}
+			last_interstitial_time = Time.unscaledTime;
 		}
 	}
 

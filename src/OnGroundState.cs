@@ -52,6 +52,7 @@ public class OnGroundState : State<SkiState>
 		if(!(this.stateMachine.CurState is LandingState) && !charContainer.charCtrl.IsGrounded())
 		{
 			player.StateMachine.ChangeState( player.inAirState);	
+			return;
 		}
 
 		// Speed-up is set every frame from the held input, so releasing it stops the boost on the

@@ -51,13 +51,11 @@ public class PausePopup : PopupBase
 		InitBtn ();
 	}
 
-	/// <summary>
-	/// The objective button handler is not removed here.
-	/// </summary>
 	private void OnDisable(){
 		EventDelegate.Remove (resumeButton.onClick, Resume);
 		EventDelegate.Remove (mainMenuButton.onClick, GoMainMenu);
 		EventDelegate.Remove (retryButton.onClick, Retry);
+		EventDelegate.Remove (objectiveButton.onClick, ShowObjective);
 
 		EventDelegate.Remove (musicButton.onClick, OnMusicBtnClick);
 		EventDelegate.Remove (soundButton.onClick, OnSoundBtnClick);

@@ -32,21 +32,21 @@ public class SkillInputManager : MonoBehaviour {
     public bool CanInput { get; set; }
 
     /// <summary>
-    /// Skill types are assigned before buttons are found, so a dance button located through
-    /// "BtnDance" below keeps whatever skillType it already had.
+    /// The dance button is found before skill types are assigned, so one located through
+    /// "BtnDance" gets the Dance type too.
     /// </summary>
     void OnEnable(){
+        // Only the dance button has a fallback lookup; the left, right and jump buttons must be
+        // assigned, or the activation calls below throw.
+        if ( danceSkillButton == null )
+            danceSkillButton = transform.Find("BtnDance").GetComponent<SkillBtn>();
+
         if ( danceSkillButton )
             danceSkillButton.skillType = SkillType.Dance;
         if ( leftSkillButton )
             leftSkillButton.skillType = SkillType.GrabLeft;
         if ( rightSkillButton )
             rightSkillButton.skillType = SkillType.GrabRight;
-
-        // Only the dance button has a fallback lookup; the left, right and jump buttons must be
-        // assigned, or the activation calls below throw.
-        if ( danceSkillButton == null )
-            danceSkillButton = transform.Find("BtnDance").GetComponent<SkillBtn>();
         
         danceSkillButton.gameObject.SetActiveRecursively(true);
         leftSkillButton.gameObject.SetActiveRecursively(true);

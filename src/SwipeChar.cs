@@ -21,7 +21,7 @@ public class SwipeChar : MonoBehaviour
 		if (charObj)
 		{
 	        // Rotate around the up axis by the inverted X coordinate
-	        charObj.transform.RotateAroundLocal(charObj.transform.up, -delta.x * 0.01f);
+	        charObj.transform.RotateAroundLocal(charObj.transform.up, -delta.x * swipeSnapyness);
 		}
 	}
 }

@@ -69,7 +69,7 @@ public class UIWalkLightSprite : UISprite
 			atlasTemp.parent = transform;
 			UIAtlas uiAtlas = atlasTemp.GetComponent<UIAtlas>();
 			
-			if(uiAtlas.spriteMaterial.name != WalkLightShaderName)
+			if(uiAtlas.spriteMaterial.shader.name != WalkLightShaderName)
 			{
 				Material mat = Instantiate(atlas.spriteMaterial) as Material;
 				mat.shader = Shader.Find(WalkLightShaderName);

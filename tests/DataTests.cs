@@ -98,6 +98,9 @@ public class DataTests
 		Assert.Equal("", Native(() => World.Run(go)));
 		Away(6000);   // 180 s since its last one
 		Assert.Equal("playFullVideo()", Native(() => World.Run(go)));
+		Static(typeof(Momoyu), "last_interstitial_time", -300);
+		Assert.Equal("onlyPangolin() showInterstitialAd()", Native(() => CytarenSdk.Instance.ShowInterstitial()));
+		Assert.Equal("", Native(() => CytarenSdk.Instance.ShowInterstitial()));   // not again within its limit
 	}
 
 	[Fact]

@@ -59,7 +59,10 @@ public class RaceTests
 	[Fact]
 	public void Job2_StickSpeedsUpTurnsLeftAndRightAndBrakesToAStop()
 	{
-		StartRace("GameScene_USA");
+		World.Start("GameScene_USA");
+		Player.charCtrl.enabled = false;          // disabled and enabled again before the start
+		Player.charCtrl.enabled = true;
+		Until(() => Started, 400, "the race starts");
 		World.Run("frames 20");
 		float cruise = Player.charCtrl.CurrForwardSpeed;
 		World.Run("stick 0 1", "frames 40");
@@ -75,6 +78,10 @@ public class RaceTests
 		World.Run("frames 20");
 		Assert.Equal(z, PlayerTransform.position.z, 1);
 		Assert.Equal(CharacterContainer.ChildState.SlowDown, Player.CurrChildState);
+		// Braking for a moment, then forward again: the speed-up's snappiness stays, not the brake's.
+		Player.charCtrl.slowDownSnappyness = 0.5f;
+		World.Run("stick 0 1", "frames 5", "stick 0 -1", "frames 5", "stick 0 1", "frames 60");
+		Assert.Equal(Player.charCtrl.speedUpSnappyness, Player.charCtrl.moveSnappyness);
 	}
 
 	[Fact]
@@ -85,6 +92,7 @@ public class RaceTests
 		GameData.Instance.Save();
 		World.Restart("GameScene_USA");
 		Until(() => Started, 400, "the race starts");
+		World.Run("stick 0 -1", "frames 30", "stick 0 0");   // the stick still brakes
 		World.Run("tilt -0.8 0 -0.6");
 		Until(() => Heading < -20, 150, "tilting left turns left");
 		World.Run("tilt 0.8 0 -0.6");
@@ -98,6 +106,9 @@ public class RaceTests
 		Until(() => PlayerTransform.position.z > 30, 200, "on the slope");
 		World.Run("press " + Skills + "BtnJump", "release " + Skills + "BtnJump");
 		Until(() => Player.CurrMainState == CharacterContainer.MainState.InAir, 10, "the jump leaves the ground");
+		float vy = Velocity.y;
+		World.Run("frames 10");
+		Assert.Equal(Player.charCtrl.inAirGravAcc, (Velocity.y - vy) / 0.2f, 1);   // the rider's own gravity
 		float height = 0;
 		Until(() =>
 		{
@@ -145,6 +156,11 @@ public class RaceTests
 		Assert.True(top > Player.charCtrl.maxForwardSpeed + Player.charCtrl.superSpeedUpSpeed, "super speed: " + top);
 		Assert.False(Player.scoreCtrl.EnergyEnough());
 		Assert.Equal(0f, World.Get<UISprite>(Hud + "TopPanel/sptEnergy").fillAmount);
+		// Used in a new race while the bar is still filling: it ends empty.
+		StartRace("GameScene_USA");
+		Player.scoreCtrl.AddStuntScore(200);
+		World.Run("frames 1", "press " + Hud + "TopPanel/sptEnergy", "release " + Hud + "TopPanel/sptEnergy", "frames 30");
+		Assert.Equal(0f, World.Get<UISprite>(Hud + "TopPanel/sptEnergy").fillAmount);
 	}
 
 	[Fact]
@@ -168,6 +184,7 @@ public class RaceTests
 		StartRace("GameScene_USA");
 		var ais = new[] { "AiPlayer0", "AiPlayer1", "AiPlayer2" }.Select(n => World.Get<CharacterContainer>(n)).ToArray();
 		var points = MainSceneContainer.Instance.racetrackManager.AiTrackPointsGroups[0];
+		Assert.All(ais, ai => Assert.Equal(0, ai.aiNavi.currTargetPointIdx));   // the first point first
 		Until(() => ais.All(ai => ai.IsFinished), 1000, "every AI racer finishes");
 		World.Run("frames 30");
 		// Each has passed its points in order up to where it stopped.
@@ -258,6 +275,7 @@ public class RaceTests
 		Assert.True(Mathf.Abs(Heading) > 100);
 		World.Run("frames 20");
 		Assert.Equal(MCharacterController.Status.WRONG_WAY, Player.charCtrl.currStatus);
+		Assert.InRange(Player.charCtrl.moveSnappyness, Player.charCtrl.wrongWaySnappyness, 0.99f);   // easing to its own
 	}
 
 	[Fact]
@@ -394,10 +412,14 @@ public class RaceTests
 		World.Run("frames 20");
 		Assert.True(PlayerTransform.position.z > 3, "and runs");
 		World.Run("key Escape", "frames 2");
+		CharacterMachine left = Player.charMachine;
 		Assert.DoesNotContain("[Error]", DemoTests.Log(() => World.Run("click " + Popups + "PausePopup/BtnMainMenu", "frames 1")));
 		Assert.Equal(SceneManager.SelectSceneName, UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
 		Assert.Null(UnityEngine.Object.FindObjectOfType<MainSceneContainer>());
 		Assert.Equal(1f, Time.timeScale);
+		Host.LoadScene("GameScene_Switzerland");
+		Until(() => Started, 400, "the next race starts");
+		Assert.Null(left.StateMachine.PreState);   // the left race's machine was not switched again
 	}
 
 	[Fact]
