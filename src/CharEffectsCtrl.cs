@@ -120,6 +120,10 @@ public class CharEffectsCtrl : MonoBehaviour {
 		isGaming = true;
 	}
 
+	void OnDestroy() {
+		GameEventManager.GameStart -= GameStart;
+	}
+
 	//销毁所有的效果需要的游戏对象
 	void DestroyAllEffctObjs() {
 		DestroyImmediate(boardFrontTrail.gameObject);
