@@ -90,14 +90,15 @@ public class EnergySpriteManager : MonoBehaviour
 		// maxEnergy must be nonzero; zero gives an infinite or NaN fill.
 		float fillAmount = energy / maxEnergy;
 
+		// Only one tween may drive fillAmount at a time, and a snapped value must not be
+		// overwritten by one still running.
+		if (energyBarTweener != null) {
+			energyBarTweener.Kill ();
+		}
+
 		// Changes over 0.1 animate for 0.5s, smaller ones snap: 0.3 to 0.6 tweens, 0.3 to 0.35
 		// snaps.
 		if (Mathf.Abs (energySprite.fillAmount - fillAmount) > 0.1f) {
-
-			// Only one tween may drive fillAmount at a time.
-			if (energyBarTweener != null) {
-				energyBarTweener.Kill ();
-			}
 
 			energyBarTweener = DOTween.To (() => energySprite.fillAmount, x => energySprite.fillAmount = x, fillAmount, 0.5f)
 				.SetUpdate (true)
@@ -107,10 +108,6 @@ public class EnergySpriteManager : MonoBehaviour
 				energyGlowInSprite.fillAmount = energySprite.fillAmount;
 			});
 		} else {
-			// A small change ends a running tween, or the tween would overwrite it.
-			if (energyBarTweener != null) {
-				energyBarTweener.Kill ();
-			}
 			energySprite.fillAmount = energy / maxEnergy;
 			energyGlowOutSprite.fillAmount = energy / maxEnergy;
 			energyGlowInSprite.fillAmount = energy / maxEnergy;
