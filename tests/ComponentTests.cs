@@ -1,4 +1,4 @@
-// Issue 7, the helpers used anywhere: the real-time regulator, AdaptiveUI and GetCameraFOV against the UIRoot,
+// The helpers used anywhere: the real-time regulator, AdaptiveUI and GetCameraFOV against the UIRoot,
 // SkinnedMesh.BakeMesh and the transform/component extensions, each on the few objects it needs.
 using System;
 using System.IO;

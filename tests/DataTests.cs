@@ -1,4 +1,4 @@
-// Issue 4: profile and settings, configuration updates, ads by channel, the limited-time offer, server time and the
+// Profile and settings, configuration updates, ads by channel, the limited-time offer, server time and the
 // device tier, through the game's own classes.
 using System;
 using System.Linq;

@@ -1,4 +1,4 @@
-// Issue 6: the Man/Women state-machine demo from its scene, the delayed message, the behaviour tree and EventManager.
+// The Man/Women state-machine demo from its scene, the delayed message, the behaviour tree and EventManager.
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -1,4 +1,4 @@
-// Issue 3 (the race: jobs 1-13) and issue 7's computed race components, through the race scene of the start
+// The race and its computed components, through the race scene of the start
 // (example/Scenes/RaceScene.cs) driven with the start's own commands.
 using System;
 using System.Linq;
@@ -40,7 +40,7 @@ public class RaceTests
 	}
 
 	[Fact]
-	public void Job1_CountDownShowsThreeTwoOneZeroThenTheTimerCounts()
+	public void CountDownShowsThreeTwoOneZeroThenTheTimerCounts()
 	{
 		World.Start("GameScene_USA");
 		UILabel countDown = World.Get<UILabel>(Hud + "lblCountDown");
@@ -57,7 +57,7 @@ public class RaceTests
 	}
 
 	[Fact]
-	public void Job2_StickSpeedsUpTurnsLeftAndRightAndBrakesToAStop()
+	public void StickSpeedsUpTurnsLeftAndRightAndBrakesToAStop()
 	{
 		World.Start("GameScene_USA");
 		Player.charCtrl.enabled = false;          // disabled and enabled again before the start
@@ -85,7 +85,7 @@ public class RaceTests
 	}
 
 	[Fact]
-	public void Job3_TiltSteersWhenTheStickSettingIsOff()
+	public void TiltSteersWhenTheStickSettingIsOff()
 	{
 		World.Start(null);
 		GameData.Instance.settingData.isStick = false;
@@ -100,7 +100,7 @@ public class RaceTests
 	}
 
 	[Fact]
-	public void Job4_JumpButtonLiftsThePlayerWhoLandsAndSkisOn()
+	public void JumpButtonLiftsThePlayerWhoLandsAndSkisOn()
 	{
 		StartRace("GameScene_USA");
 		Until(() => PlayerTransform.position.z > 30, 200, "on the slope");
@@ -122,7 +122,7 @@ public class RaceTests
 	}
 
 	[Fact]
-	public void Job5_AirStuntsScoreOnAnUprightLandingAndFillTheEnergyBar()
+	public void AirStuntsScoreOnAnUprightLandingAndFillTheEnergyBar()
 	{
 		StartRace("GameScene_USA");
 		JumpInAirOffTheKicker();
@@ -138,7 +138,7 @@ public class RaceTests
 	}
 
 	[Fact]
-	public void Job6_PressingTheFullEnergyBarGivesTheSuperSpeedUpForItsTime()
+	public void PressingTheFullEnergyBarGivesTheSuperSpeedUpForItsTime()
 	{
 		StartRace("GameScene_USA");
 		World.Run("frames 10");
@@ -164,7 +164,7 @@ public class RaceTests
 	}
 
 	[Fact]
-	public void Job7_HoldingTheGlideButtonInTheAirGlidesUntilItsEnergyRunsOut()
+	public void HoldingTheGlideButtonInTheAirGlidesUntilItsEnergyRunsOut()
 	{
 		StartRace("GameScene_USA");
 		JumpInAirOffTheKicker();
@@ -179,7 +179,7 @@ public class RaceTests
 	}
 
 	[Fact]
-	public void Job8_AiRacersFollowTheirTrackPointsToTheFinish()
+	public void AiRacersFollowTheirTrackPointsToTheFinish()
 	{
 		StartRace("GameScene_USA");
 		var ais = new[] { "AiPlayer0", "AiPlayer1", "AiPlayer2" }.Select(n => World.Get<CharacterContainer>(n)).ToArray();
@@ -192,7 +192,7 @@ public class RaceTests
 	}
 
 	[Fact]
-	public void Job9_CameraFadesDuringTheCountDownAndThenFollowsThePlayer()
+	public void CameraFadesDuringTheCountDownAndThenFollowsThePlayer()
 	{
 		World.Start("GameScene_USA");
 		UITexture fade = World.Get<UITexture>(Hud + "texFade");
@@ -211,7 +211,7 @@ public class RaceTests
 	}
 
 	[Fact]
-	public void Job10_CrossingTheFinishStoresRankTimeAndScoreAndShowsTheClearingPopup()
+	public void CrossingTheFinishStoresRankTimeAndScoreAndShowsTheClearingPopup()
 	{
 		StartRace("GameScene_Switzerland");
 		Until(() => Player.IsFinished, 800, "the player crosses the finish line");
@@ -237,7 +237,7 @@ public class RaceTests
 	}
 
 	[Fact]
-	public void Job11_EscapePausesAndThePausePopupButtonsWork()
+	public void EscapePausesAndThePausePopupButtonsWork()
 	{
 		StartRace("GameScene_Switzerland");
 		World.Run("key Escape", "frames 2");
@@ -266,7 +266,7 @@ public class RaceTests
 	}
 
 	[Fact]
-	public void Job12_TurningBackAfterTheCheckingZoneFlagsWrongWay()
+	public void TurningBackAfterTheCheckingZoneFlagsWrongWay()
 	{
 		StartRace("GameScene_USA");
 		Until(() => PlayerTransform.position.z > 20, 100, "past the checking zone");
@@ -279,7 +279,7 @@ public class RaceTests
 	}
 
 	[Fact]
-	public void Job13_TheInGameTutorialRunsOnceOnLevelOne()
+	public void TheInGameTutorialRunsOnceOnLevelOne()
 	{
 		StartRace("GameScene_USA");
 		Assert.NotNull(GameObject.Find("Flags(Clone)"));
