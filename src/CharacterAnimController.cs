@@ -4,8 +4,7 @@ using UnityEngine;
 public class CharacterAnimController : MonoBehaviour
 {
     /// <summary>
-    /// Layer numbers used by the clips; Awake sets the same values as literals, so a change here
-    /// alone changes nothing in play.
+    /// Layer numbers of the clips, set in Awake.
     /// </summary>
     private class AnimLayer
     {
@@ -15,7 +14,7 @@ public class CharacterAnimController : MonoBehaviour
 
         public const int PrepareBaishou = 1;
 
-        public const int MoveForwad = 2;
+        public const int MoveForward = 2;
 
         public const int TurnLeft = 2;
 
@@ -188,28 +187,28 @@ public class CharacterAnimController : MonoBehaviour
         glideIdleAnim = GetComponent<Animation>()["glide-idle"];
         // Layer 1 holds the start-line poses, layer 2 the riding, air and fall clips, layer 3
         // gliding, and layer 10 the cheer so it overrides everything below it.
-        prepareJiquanAnim.layer = 1;
-        prepareBaishouAnim.layer = 1;
+        prepareJiquanAnim.layer = AnimLayer.PrepareJiquan;
+        prepareBaishouAnim.layer = AnimLayer.PrepareBaishou;
         prepareBaishouAnim = GetComponent<Animation>()["prepare-baishou"];
-        preJumpAnim.layer = 2;
-        jumpAnim.layer = 2;
-        jumpLeftAnim.layer = 2;
-        jumpRightAnim.layer = 2;
-        moveForwardAnim.layer = 2;
-        turnLeftAnim.layer = 2;
-        turnRightAnim.layer = 2;
-        speedUpAnim.layer = 2;
-        superSpeedUpAnim.layer = 2;
-        slowDownLeftAnim.layer = 2;
-        slowDownRightAnim.layer = 2;
-        idleInAirAnim.layer = 2;
-        rollingVertInAirAnim.layer = 2;
-        rollingHorizInAirAnim.layer = 2;
-        fallOverAnim.layer = 2;
-        landingAnim.layer = 2;
-        preLandingAnim.layer = 2;
-        cheerAnim.layer = 10;
-        glideIdleAnim.layer = 3;
+        preJumpAnim.layer = AnimLayer.Jump;
+        jumpAnim.layer = AnimLayer.Jump;
+        jumpLeftAnim.layer = AnimLayer.Jump;
+        jumpRightAnim.layer = AnimLayer.Jump;
+        moveForwardAnim.layer = AnimLayer.MoveForward;
+        turnLeftAnim.layer = AnimLayer.TurnLeft;
+        turnRightAnim.layer = AnimLayer.TurnRight;
+        speedUpAnim.layer = AnimLayer.SpeedUp;
+        superSpeedUpAnim.layer = AnimLayer.SuperSpeedUp;
+        slowDownLeftAnim.layer = AnimLayer.SlowDown;
+        slowDownRightAnim.layer = AnimLayer.SlowDown;
+        idleInAirAnim.layer = AnimLayer.IdleInAir;
+        rollingVertInAirAnim.layer = AnimLayer.RollingInAir;
+        rollingHorizInAirAnim.layer = AnimLayer.RollingInAir;
+        fallOverAnim.layer = AnimLayer.FallOver;
+        landingAnim.layer = AnimLayer.Landing;
+        preLandingAnim.layer = AnimLayer.PreLanding;
+        cheerAnim.layer = AnimLayer.Cheer;
+        glideIdleAnim.layer = AnimLayer.GlideIdle;
         prepareJiquanAnim.wrapMode = WrapMode.Loop;
         prepareBaishouAnim.wrapMode = WrapMode.Loop;
         // ClampForever holds the last frame, so Landing and FallOver can compare time with length
@@ -495,9 +494,9 @@ public class CharacterAnimController : MonoBehaviour
     /// <summary>
     /// Clears the canceling flag and records move-forward once the jump clip has had its time.
     /// </summary>
-    private IEnumerator WaitCanceling(float sec1)
+    private IEnumerator WaitCanceling(float seconds)
     {
-        yield return new WaitForSeconds(sec1);
+        yield return new WaitForSeconds(seconds);
         GetComponent<Animation>().CrossFade("move-forward", toMoveforwardLerpRatio);
         cancelingSlowDown = false;
         prevAnim = moveForwardAnim;
