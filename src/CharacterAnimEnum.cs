@@ -81,7 +81,7 @@ internal class CharacterAnimEnum
     {
         List<string> _animList = new List<string>();
         _animList.Add(MOVE_FORWARD);
-        _animList.Add("move-forward");
+        _animList.Add(IDLE);
         _animList.Add(TURN_LEFT);
         _animList.Add(TURN_RIGHT);
         _animList.Add(SPEED_UP);
