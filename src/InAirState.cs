@@ -18,7 +18,7 @@ public class InAirState : State<SkiState>
     
     public InAirState(string charName)
     {
-        this.stateMachine = new global::MStateMachine.StateMachine<InAirState>();
+        this.stateMachine = new MStateMachine.StateMachine<InAirState>();
         this.stateMachine.Init(this, null, null, null);
         this.charName = charName;
     }

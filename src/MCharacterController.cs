@@ -785,15 +785,14 @@ public class MCharacterController : MonoBehaviour
             return true;
         }
 
-        Vector3 toUp = Vector3.up;
         Quaternion toQuat = transform.rotation;
         if (GetComponent<Rigidbody>().velocity.magnitude > 0)
         {
-            toQuat = Quaternion.FromToRotation(transform.up, toUp) * transform.rotation;
+            toQuat = Quaternion.FromToRotation(transform.up, Vector3.up) * transform.rotation;
         }
         transform.rotation = Quaternion.Slerp(transform.rotation, toQuat, Time.deltaTime * 3);
         // This counts as level once within 2 degrees of the target rotation.
-        return Quaternion.Angle(transform.rotation, toQuat) < 2; ;
+        return Quaternion.Angle(transform.rotation, toQuat) < 2;
     }
 
     public void OnSuperSpeedUp()

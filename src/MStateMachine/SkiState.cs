@@ -1,7 +1,6 @@
 namespace MStateMachine
 {
     using UnityEngine;
-    using System.Runtime.CompilerServices;
 
     public class SkiState : State<CharacterMachine>
     {
