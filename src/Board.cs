@@ -40,7 +40,7 @@ public class Board {
 			Debug.LogError("Board model not found: " + path + Name);
 			return null;
 		}
-		GameObject obj = GameObject.Instantiate(model) as GameObject;
+		GameObject obj = GameObject.Instantiate(model);
 		obj.name = Name;
 		return obj;
 	}

@@ -51,7 +51,7 @@ public class Character {
 		// Loads the prefab from Resources by the model name; the instance is renamed to the
 		// character name.
 		GameObject model = Resources.Load(path + ModelName) as GameObject;
-		GameObject obj = GameObject.Instantiate(model) as GameObject;
+		GameObject obj = GameObject.Instantiate(model);
 		obj.name = Name;
 		return obj;
 	}

@@ -26,8 +26,7 @@ public class GoHome_State : State<Man> {
 	public override bool OnMessage(Man man, MStateMachine.Message message)
 	{
 		// Every message is reported as handled, even ones not listed here.
-		MStateMachine.MessageType msgtype = message.msg;
-		switch (msgtype)
+		switch (message.msg)
 		{
 			// if he has received the message that the woman has gone home, he can bath and sleep 
 			case MessageType.MSG_GOHOMEOK:

@@ -10,8 +10,7 @@ public class MengGongChang
 		get
 		{
 			// Full video at most once every 30 s.
-			int time = 30;//30秒大全屏
-			return time;
+			return 30;//30秒大全屏
 		}
 	}
 

@@ -160,8 +160,7 @@ public class Momoyu
 		{
 			if (CytarenSdk.IsNoAds || CytarenSdk.Instance.CurrentSdkType != AdSdkType.MOMOYU)
 				return;
-			object[] obj = new object[1] { offset };
-            CytarenSdk.UnityJo.CallStatic("showBanner", obj);
+            CytarenSdk.UnityJo.CallStatic("showBanner", offset);
 		}
 	}
 

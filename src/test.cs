@@ -15,6 +15,6 @@ public class  test: MonoBehaviour
 		Debug.LogWarning (Time.realtimeSinceStartup);
 		// Each click clones this object, including this component, so the clones can also be
 		// clicked.
-		GameObject go = Instantiate (gameObject) as GameObject;
+		Instantiate (gameObject);
 	}
 }

@@ -145,10 +145,9 @@ namespace CommonContainer
         public static float GetCameraFOV(float currentFOV)
         {
             UIRoot uiRoot = (UIRoot)UnityEngine.Object.FindObjectOfType(typeof(UIRoot));
-            float cameraFactor = Convert.ToSingle((uiRoot.manualHeight) / 800f);
-            float fovAdapt = currentFOV * cameraFactor;
+            float cameraFactor = uiRoot.manualHeight / 800f;
 
-            return fovAdapt;
+            return currentFOV * cameraFactor;
         }
 
         public static float GetAspectRatio()
@@ -161,8 +160,7 @@ namespace CommonContainer
 
             // Width 480 rescaled to the screen height, over 800; a 480x800 screen gives 1.
             float tempWith = screenHeight * 480 / screenWidth;
-            float ratioCamera = tempWith / 800;
-            return ratioCamera;
+            return tempWith / 800;
         }
 	}
 }
