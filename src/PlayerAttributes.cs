@@ -1,4 +1,4 @@
-public class PlayerAttributes1
+public class PlayerAttributes
 {
 	/// <summary>
 	/// These are the storage key names; renaming one orphans values already saved under the old
