@@ -28,6 +28,6 @@ public class MessageBox : MonoBehaviour {
     }
 
     public void Show(string title, string content, Func<bool> returnTo) {
-        GameObject msgBox = Instantiate(msgBoxPrefab) as GameObject;
+        GameObject msgBox = Instantiate(msgBoxPrefab);
     }
 }

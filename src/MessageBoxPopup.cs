@@ -70,13 +70,13 @@ public class MessageBoxPopup : PopupBase {
 			string[] texts = infos.Split(','); //already has space with the delimiter
 			for(int index = 0; index < sprites.Length; index++){
 				//1. Instantiate UISprite prefabs with spritename
-				UISprite iconSprite = (Instantiate(sprite.gameObject) as GameObject).GetComponent<UISprite>();
+				UISprite iconSprite = Instantiate(sprite.gameObject).GetComponent<UISprite>();
 				iconSprite.transform.parent = transform;
 				iconSprite.transform.localScale = Vector3.one;
 				iconSprite.spriteName = sprites[index];
 				iconSprite.MakePixelPerfect();
 				//2. Instantiate UILabels with ontext
-				UILabel iconLabel = (Instantiate(Info.gameObject) as GameObject).GetComponent<UILabel>();
+				UILabel iconLabel = Instantiate(Info.gameObject).GetComponent<UILabel>();
 				iconLabel.transform.parent = iconSprite.transform;
 				iconLabel.transform.localScale = Vector3.one;
 				iconLabel.text = texts[index];

@@ -59,7 +59,7 @@ public class UIWalkLightSprite : UISprite
 			Transform atlasTemp = transform.Find(atlasName);
 			if(atlasTemp == null)
 			{
-				atlasTemp = (Instantiate(atlas.gameObject) as GameObject).transform;
+				atlasTemp = Instantiate(atlas.gameObject).transform;
 			}
 			
 			// The copy is kept inactive so that it only serves as a material holder.
@@ -71,7 +71,7 @@ public class UIWalkLightSprite : UISprite
 			
 			if(uiAtlas.spriteMaterial.shader.name != WalkLightShaderName)
 			{
-				Material mat = Instantiate(atlas.spriteMaterial) as Material;
+				Material mat = Instantiate(atlas.spriteMaterial);
 				mat.shader = Shader.Find(WalkLightShaderName);
 				
 				uiAtlas.spriteMaterial = mat;
