@@ -58,16 +58,16 @@ public class LoadingVideoAdsProcess : MonoBehaviour
     {
         if (_isFail)
         {
-            string time;
+            string failText;
             if(isCn)
             {
-                time = "视频加载失败!!";
+                failText = "视频加载失败!!";
             }
             else
             {
-                time = "Video Loading Fail !!";
+                failText = "Video Loading Fail !!";
             }
-            loading_result.GetComponent<Text>().text = time ;
+            loading_result.GetComponent<Text>().text = failText ;
         }
         loading_ads.SetActive(true);
 
