@@ -127,18 +127,17 @@ public class AINavigation : MonoBehaviour
         {
             trackPointEnd = trackPoints[trackPoints.Count - 1];//终点为最后一个节点的点
             Vector3 p = trackPoints[trackPoints.Count - 2];//取最后一个节点前一个节点的点
-            Vector3 gm = trackPointEnd - p;
+            Vector3 lastSegment = trackPointEnd - p;
             // Horizontal perpendicular to the final segment. The finish point is shifted sideways
             // along it so AIs don't stack.
-            Vector3 dir = Vector3.Cross(gm, Vector3.up).normalized;//要求终点点要往侧偏移
+            Vector3 dir = Vector3.Cross(lastSegment, Vector3.up).normalized;//要求终点点要往侧偏移
             string nameStr = name.Trim();
             // The last character of the object's name picks the offset: '0' gives 0, '1' gives -4
             // and '2' gives 4. Any other character leaves no offset.
             int lastIdx = nameStr[nameStr.Length - 1] - '0';
             if (lastIdx >= 0 && lastIdx < shiftDistArray.Length)
             {
-                Vector3 shiftVec = trackPointEnd + dir * shiftDistArray[lastIdx];
-                trackPointEnd = shiftVec;//不是向总是负向偏移
+                trackPointEnd += dir * shiftDistArray[lastIdx];//不是向总是负向偏移
             }
         }
     }

@@ -76,7 +76,7 @@ public class MainCameraController : MonoBehaviour {
 		SetLayerCullDistances();
 		startTime = Time.time;
 		// Fade alpha over time since Awake: 0 until 1.1 s, peak 1 at 1.6 s, back to 0 at 2.1 s,
-		// then 0 until 3.3 s, peak at 3.8 s, back to 0 at 4.3 s.
+		// then 0 until 3.2 s, peak at 3.7 s, back to 0 at 4.2 s.
 		alphaCurve = new AnimationCurve(
 			                        new Keyframe(0, 0),
 
@@ -107,11 +107,8 @@ public class MainCameraController : MonoBehaviour {
 		// and 18 are cut at 200.
 		layerCullingDistances = new float[32];
 
-		int layer1 = 17;
-		int layer2 = 18;
-		
-		layerCullingDistances[layer1] = 200f;
-		layerCullingDistances[layer2] = 200f;
+		layerCullingDistances[17] = 200f;
+		layerCullingDistances[18] = 200f;
 
 
 		if (PerformManager.IsLowPerform() || PerformManager.IsWorstPerform()
@@ -273,7 +270,7 @@ public class MainCameraController : MonoBehaviour {
     private Quaternion currentRotation;
     private float currentRotationAngle;
 	private float wantedRotationAngle;
-    private Vector3 tmpPos;
+    private Vector3 wantedPos;
     private float wantedHeight;
     private float heightOfAngle;
     private float currentHeight;
@@ -310,13 +307,13 @@ public class MainCameraController : MonoBehaviour {
 		{
 			distance = minDistance;
 		}
-		tmpPos = Vector3.zero;
+		wantedPos = Vector3.zero;
 		if (CommonContainer.Constants.CameraRotateAlongCharacter)
 		{
-			tmpPos = target.position - currentRotation * Vector3.forward * distance;
+			wantedPos = target.position - currentRotation * Vector3.forward * distance;
 		}else
 		{
-			tmpPos = Vector3.Lerp (transform.position, target.position - Vector3.forward*distance, lerpRatio * Time.deltaTime);
+			wantedPos = Vector3.Lerp (transform.position, target.position - Vector3.forward*distance, lerpRatio * Time.deltaTime);
 		}
 		// Example: speedRatio 0.5 with limits 1..2 gives 1.5.
 		wantedHeight = speedRatio * (maxHeight - minHeight) + minHeight;
@@ -342,16 +339,16 @@ public class MainCameraController : MonoBehaviour {
 			currentHeight = heightOfAngle + maxHeight;
 		}
 
-        tmpPos += new Vector3 (0, currentHeight, 0);
+        wantedPos += new Vector3 (0, currentHeight, 0);
 
-		Vector3 delta = tmpPos - target.position;
+		Vector3 delta = wantedPos - target.position;
 
 		// Caps the straight-line offset at distance, so extra height shortens the horizontal gap.
 		if (delta.sqrMagnitude > distance * distance)
 		{
-			tmpPos = target.position + delta.normalized * distance;
+			wantedPos = target.position + delta.normalized * distance;
 		}
-        transform.position = tmpPos;
+        transform.position = wantedPos;
 
 		transform.LookAt(target.position + lookAtPointAjust);
     }
@@ -368,16 +365,16 @@ public class MainCameraController : MonoBehaviour {
 		// units.
 		if (Physics.Raycast(transform.position, Vector3.down, out hit, 100, mask))
 		{
-			float distance = (transform.position - hit.point).magnitude;
-			if (distance < 0.5f)
+			float heightAboveTrack = (transform.position - hit.point).magnitude;
+			if (heightAboveTrack < 0.5f)
 			{
-				// tmpPos is rebuilt each fixed step. Once the camera is at 0.5 the next frame's
+				// wantedPos is rebuilt each fixed step. Once the camera is at 0.5 the next frame's
 				// check no longer fires, so the lift does not keep adding up.
-				tmpPos += new Vector3(0, 0.5f-distance, 0);
+				wantedPos += new Vector3(0, 0.5f-heightAboveTrack, 0);
 			}
 		}
 
-		transform.position = tmpPos;
+		transform.position = wantedPos;
 	}
 
 	Vector3 prevPos;

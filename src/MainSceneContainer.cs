@@ -157,8 +157,8 @@ public class MainSceneContainer : MonoBehaviour
         // replay it.
         GameData.Instance.settingData.isInGameTutorialOver = true;
         GameData.Instance.settingData.Save(SettingData.prefsKey);
-        GameObject flagsGuide = Instantiate(Resources.Load("Guide/Flags")) as GameObject;
-        GameObject trriger = Instantiate(Resources.Load("Guide/GliderTrigger")) as GameObject;
+        Instantiate(Resources.Load("Guide/Flags"));
+        Instantiate(Resources.Load("Guide/GliderTrigger"));
         GameObject uiGuide = Instantiate(Resources.Load("Guide/UIGuides")) as GameObject;
         if(uiGuide != null) {
             uiGuide.name = "UIGuides";
@@ -169,12 +169,12 @@ public class MainSceneContainer : MonoBehaviour
             uiGuide.SetActiveRecursively(false);
         }
 
-        GameObject guid3 = Instantiate(Resources.Load("Guide/zGuide_3")) as GameObject;
-        GameObject guid4 = Instantiate(Resources.Load("Guide/zGuide_4")) as GameObject;
-        GameObject guid5 = Instantiate(Resources.Load("Guide/zGuide_5")) as GameObject;
-        GameObject guid6 = Instantiate(Resources.Load("Guide/zGuide_6")) as GameObject;
-        GameObject guid7 = Instantiate(Resources.Load("Guide/zGuide_7")) as GameObject;
-        GameObject guid8 = Instantiate(Resources.Load("Guide/zGuide_8")) as GameObject;
+        Instantiate(Resources.Load("Guide/zGuide_3"));
+        Instantiate(Resources.Load("Guide/zGuide_4"));
+        Instantiate(Resources.Load("Guide/zGuide_5"));
+        Instantiate(Resources.Load("Guide/zGuide_6"));
+        Instantiate(Resources.Load("Guide/zGuide_7"));
+        Instantiate(Resources.Load("Guide/zGuide_8"));
     }
 
 	public void Init(){
