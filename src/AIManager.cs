@@ -87,16 +87,16 @@ public class AIManager : MonoBehaviour
     bool IsRepeated(int id, int except)
     {
         // Skips the AI at index except so that an AI never matches its own skin.
-        bool us = false;
+        bool repeated = false;
         for (int i = 0; i < charCtnrs.Count; i++)
         {
             if (except != i && charCtnrs[i].aiCharId == id)
             {
-                us = true;
+                repeated = true;
                 break;
             }
         }
-        return us;
+        return repeated;
     }
 
     /// <summary>

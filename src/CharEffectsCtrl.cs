@@ -95,7 +95,7 @@ public class CharEffectsCtrl : MonoBehaviour {
 			canShowEffect = false;
 			// The trail and skidmark objects are destroyed here, so no later code may use them
 			// while canShowEffect is false.
-			DestroyAllEffctObjs();
+			DestroyAllEffectObjs();
 		}else if(PerformManager.IsHighPerform()) {		//高配开启烟尘
 			canShowSmoke = true;
 			if(skidSmokeLegacy) {
@@ -125,7 +125,7 @@ public class CharEffectsCtrl : MonoBehaviour {
 	}
 
 	//销毁所有的效果需要的游戏对象
-	void DestroyAllEffctObjs() {
+	void DestroyAllEffectObjs() {
 		DestroyImmediate(boardFrontTrail.gameObject);
 		DestroyImmediate(boardBackTrail.gameObject);
 		DestroyImmediate(leftHandTrail.gameObject);

@@ -143,14 +143,14 @@ public class CharacterContainer : MonoBehaviour {
 		charObj.transform.localRotation = CommonContainer.Constants.RealModelInitialRotation;
 
 		boardObj.GetComponent<Animation>().RemoveClip("board-show");
-		Transform boardController = transform.Find("BoardContainer");
+		Transform boardContainer = transform.Find("BoardContainer");
 		// BoardContainer is moved under the board model, so its capsule collider follows the
 		// board's pose; its center and height are then set in board-local space.
-		boardController.parent = boardObj.transform;
-		boardController.transform.localPosition = new Vector3(0f, 0f, 0f);
-		boardController.transform.localRotation = Quaternion.identity;
-		boardController.GetComponent<CapsuleCollider>().center = new Vector3(0f, 0.14f, 0f);
-		boardController.GetComponent<CapsuleCollider>().height = 1.7f;		
+		boardContainer.parent = boardObj.transform;
+		boardContainer.transform.localPosition = new Vector3(0f, 0f, 0f);
+		boardContainer.transform.localRotation = Quaternion.identity;
+		boardContainer.GetComponent<CapsuleCollider>().center = new Vector3(0f, 0.14f, 0f);
+		boardContainer.GetComponent<CapsuleCollider>().height = 1.7f;		
 		
 		// The rider rig has a board mount point. The board copies that point's parent, local
 		// position and rotation, then the point itself is destroyed further down, after the board

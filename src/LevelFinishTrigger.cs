@@ -11,10 +11,10 @@ public class LevelFinishTrigger : MonoBehaviour
     {
         if (MainSceneContainer.Instance.playerNames.Contains(other.transform.root.name))
         {
-            var charCtrler = other.transform.root.GetComponent<CharacterContainer>();
-            if (charCtrler != null)
+            var charCtnr = other.transform.root.GetComponent<CharacterContainer>();
+            if (charCtnr != null)
             {
-                charCtrler.TriggerLevelFinish();
+                charCtnr.TriggerLevelFinish();
             }
         }
     }
