@@ -224,7 +224,7 @@ public class CharEffectsCtrl : MonoBehaviour {
 		speedUpImage.SetActiveRecursively(true);
 		if(speedUpImage.active) {
 			speedUpImage.transform.forward = Camera.main.transform.forward;
-			// Faster means a smaller icon: speed 10 gives 0.6, and speed 15 or more is held at the
+			// Faster means a smaller icon: speed 10 gives 0.6, and speed 12.5 or more is held at the
 			// 0.5 floor.
 			scaleRatio = 1 - charCtrl.CurrForwardSpeed/25;
 			scaleRatio = scaleRatio>=minScaleRatio? scaleRatio:minScaleRatio;

@@ -8,7 +8,7 @@ public class CollidingInAirState : State<InAirState>
 
 	public override void Enter (InAirState inAirState)
 	{
-        // Slows first, then stops outright, so the in-air hit ends with no forward motion.
+        // Sets a zero target speed; JustStop does nothing.
         inAirState.charContainer.charCtrl.SlowDown();
         inAirState.charContainer.charCtrl.JustStop();
 	}

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Character finish state: the animation flag is set once on entry, Finish runs every tick.
+/// Character finish state: the cheer starts once on entry, Finish runs every tick.
 /// </summary>
 public class FinishState : State<CharacterMachine> {
 	public override void Execute (CharacterMachine t)

@@ -531,8 +531,7 @@ public class MCharacterController : MonoBehaviour
 
     public void AjustPosture()
     {
-        // The body is only tilted to the ground near the surface, and only while moving. This
-        // avoids dividing by a zero turn at rest.
+        // The body is only tilted to the ground near the surface, and only while moving.
         if (heightFromGround < CommonContainer.Constants.minAjustPostureHeight)
         {
             if (GetComponent<Rigidbody>().velocity.magnitude > 0)

@@ -120,7 +120,7 @@ public class MainCameraController : MonoBehaviour {
 		else 
 		{
 			Debug.LogWarning("High");
-			// If the prefab cannot be loaded, this falls back to the single-camera setup.
+			// If the loaded prefab is not a GameObject, this falls back to the single-camera setup.
 			GameObject camObj = Instantiate(Resources.Load("Camera/SceneCamera")) as GameObject;
 			if (!camObj)
 			{
