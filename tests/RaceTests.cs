@@ -181,7 +181,7 @@ public class RaceTests
 	[Fact]
 	public void AiRacersFollowTheirTrackPointsToTheFinish()
 	{
-		StartRace("GameScene_USA");
+		StartRace("GameScene_Japan");
 		var ais = new[] { "AiPlayer0", "AiPlayer1", "AiPlayer2" }.Select(n => World.Get<CharacterContainer>(n)).ToArray();
 		var points = MainSceneContainer.Instance.racetrackManager.AiTrackPointsGroups[0];
 		Assert.All(ais, ai => Assert.Equal(0, ai.aiNavi.currTargetPointIdx));   // the first point first

@@ -33,7 +33,7 @@ public static class RaceScene
 
 		main.chars = new GameObject[4];
 		main.chars[0] = Racer("Player", false, start, ui.skillInputManager);
-		float[] aiSides = { -3f, 3f, 6f };
+		float[] aiSides = { -2f, 2f, 4f };
 		for (int i = 0; i < 3; i++)
 			main.chars[i + 1] = Racer("AiPlayer" + i, true, start + new Vector3(aiSides[i], 0, 0), null);
 		main.aiManager.ais = new[] { main.chars[1], main.chars[2], main.chars[3] };
